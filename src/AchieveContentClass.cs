@@ -1,0 +1,54 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AchieveContentClass : MonoBehaviour
+{
+    public int No = 0;
+    public int ID = 0;
+    public int Number = 0;
+    public bool isunlock = false;
+    void Start()
+    {
+
+    }
+    /// <summary>
+    /// Builds the label from the id plus its target number, e.g. id 100002 with number 50 gives
+    /// "MaxCombo50"; unknown ids show "Null".
+    /// </summary>
+    public void initData(int no,int id, int number)
+    {
+
+        No = no;
+        ID = id;
+        Number = number;
+        string temp = "";
+        switch (id)
+        {
+            case 100001:          
+                temp = "ComleteGame" +number;
+                break;
+            case 100002:
+                temp = "MaxCombo" +number;
+                break;
+            case 100004:
+                temp = "MaxScore" + number;
+                break;
+            case 100003:
+                temp = "AccumulateScore" + number;
+                break;
+
+            case 100005:
+                temp = "AccumulateGold" + number;
+                break;
+            default:
+                temp = "Null";
+                break;
+        }
+          // Needs a child named "Text" with a Text component, otherwise Find returns null and this
+          // line throws.
+          transform.Find("Text").GetComponent<Text>().text = temp;
+    }
+
+
+
+}

@@ -121,7 +121,7 @@ public class LightMoveFunction : MonoBehaviour {
         {
             // Grid type turns left or right at random, 50/50, and runs 2 to 5 more steps. The type
             // is chosen again each leg, so a grid path can change into a split.
-            if (type == LightMoveType._Gird_)
+            if (type == LightMoveType._Turn_)
             {
                 float _tempRange = Random.value;
                 LightMoveDirection _getRealDir;

@@ -758,7 +758,7 @@ public class MissionManager : MonoBehaviour
                 PlayerPrefs.SetInt(realCunKey, _cdata.ID);
 
                 _CurMissionDatas.Add(_cdata);
-                if (_cdata._MissionType == MissionType._MusicNUMBER_)
+                if (_cdata._MissionType == MissionType._NormalMusic_)
                 {
                     MusicManager.initNewSongCache(int.Parse(_cdata.CompleteNumber));
                 }
@@ -801,7 +801,7 @@ public class MissionManager : MonoBehaviour
                     PlayerPrefs.SetInt(realCunKey, _cdata.ID);
 
                     _CurMissionDatas.Add(_cdata);
-                    if (_cdata._MissionType == MissionType._MusicNUMBER_)
+                    if (_cdata._MissionType == MissionType._NormalMusic_)
                     {
                         MusicManager.initNewSongCache(int.Parse(_cdata.CompleteNumber));
                     }
@@ -860,7 +860,7 @@ public class MissionManager : MonoBehaviour
                     PlayerPrefs.SetInt(realCunKey, _cdata.ID);
 
                     _CurMissionDatas.Add(_cdata);
-                    if (_cdata._MissionType == MissionType._MusicNUMBER_)
+                    if (_cdata._MissionType == MissionType._NormalMusic_)
                     {
                         MusicManager.initNewSongCache(int.Parse(_cdata.CompleteNumber));
                     }

@@ -205,7 +205,7 @@ public class MusicManager : MonoBehaviour
             gameConfig.CurGameRandomType.Type = ClickGameType._NormalEndLess_;
             for (int i = 0; i < MissionManager._CurMissionDatas.Count; ++i)
             {
-                if (MissionManager._CurMissionDatas[i]._MissionType == MissionType._CompleteNewSong_)
+                if (MissionManager._CurMissionDatas[i]._MissionType == MissionType._NormalMusic_)
                 {
                     // Only _CompleteNewSong_ missions with an ID above 1000 are completed here.
                     if (MissionManager._CurMissionDatas[i].ID > 1000)

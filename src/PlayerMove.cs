@@ -269,7 +269,7 @@ public class PlayerMove : MonoBehaviour {
         istouch = false;
         waittime = 0;
         curCheckIndexDeepColorBlock = -1;
-        if (gameconfig.CurGameRandomType.Type == ClickGameType._Normal_ || gameconfig.CurGameRandomType.Type == ClickGameType._Boss_)
+        if (gameconfig.CurGameRandomType.Type == ClickGameType._NormalEndLess_ || gameconfig.CurGameRandomType.Type == ClickGameType._Boss_)
         {
            
            

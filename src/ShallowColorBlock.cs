@@ -1,12 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 
-public enum SpecialClickType {
-    _GoldClick_,
-    _MusicClick_,
-    _LifeClick_,
-    _DiskClick_
-}
 public class ShallowColorBlock : MonoBehaviour
 {
     public int lineindex = 0;

@@ -517,17 +517,17 @@ public class TeachControll : MonoBehaviour
                     float curwidth = 750 - curwidthcount;
 
 
-                    Vector2 deepSize = new Vector2(curwidth, 262);
+                    Vector2 deepSizeLast = new Vector2(curwidth, 262);
                     Vector2 deepPos = new Vector2(375 - curwidthcount - curwidth * 0.5f, _PositionY);
                     // A light remainder of 25 units or less becomes dark instead.
                     if (curwidth <= 25)
                     {
-                        _tempDeepColorBlocks.Add(addDeepBlock(deepSize, deepPos, Blockrow));
+                        _tempDeepColorBlocks.Add(addDeepBlock(deepSizeLast, deepPos, Blockrow));
                     }
                     else
                     {
                         shallowTempWidth += curwidth;
-                        _TempShallowColorBlocks.Add(addShallowBlock(deepSize, deepPos, Blockrow));
+                        _TempShallowColorBlocks.Add(addShallowBlock(deepSizeLast, deepPos, Blockrow));
                     }
 
                     break;

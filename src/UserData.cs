@@ -40,7 +40,7 @@ public class UserData : MonoBehaviour
         if (rank == 0 && combo > 0)
         {
             // The callback only logs, so a failed report leaves the saved combo unaffected.
-            Social.ReportScore(combo, "MaxCombo", (bool success) => {
+            UnityEngine.Social.ReportScore(combo, "MaxCombo", (bool success) => {
                 Debug.Log("ReportScore上传Gamecenter回调" + success);
             });
         }

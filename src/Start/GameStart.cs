@@ -39,6 +39,7 @@ public static class GameStart
         if (scene == "Main") SceneBuilder.BuildMain();
         else if (scene == SceneBuilder.TestSceneName) SceneBuilder.BuildTestScene();
         else throw new ArgumentException("unknown scene " + scene);
+        Engine.EndLoad();
         Engine.Log("(start) scene " + scene + " built; save folder " + saveDir);
     }
 
@@ -145,24 +146,33 @@ public static class GameStart
     {
         var sb = new StringBuilder("--- screen ---\n");
         foreach (GameObject r in Engine.RootObjects()) Describe(r.transform, r.name, 1f, sb);
-        GameObject pointer = GameObject.Find("blockPointer");
-        if (pointer != null)
+        GameObject pointer = Find("SceneObject/MainCanvas/blockPointer");
+        if (pointer != null && pointer.activeInHierarchy)
         {
             sb.Append("run: pointer at ").Append(pointer.transform.localPosition).Append('\n');
-            NormalGameLogic logic = GameObject.Find("MainCanvas")?.GetComponent<NormalGameLogic>();
-            if (logic != null)
-                for (int i = 1; i < logic._ColorBlocks.Length; i++)
-                {
-                    BaseColorBlock row = logic._ColorBlocks[i].GetComponent<BaseColorBlock>();
-                    sb.Append("row ").Append(i).Append(" y=").Append(row.transform.localPosition.y).Append(':');
-                    foreach (Transform b in row.transform)
-                        if (b.gameObject.activeSelf && b.GetComponent<RectTransform>() is RectTransform rt)
-                            sb.Append(' ').Append(b.GetComponent<DeepColorBlock>() != null ? "dark" : b.GetComponent<ShallowColorBlock>() != null ? "light" : b.GetComponent<TouchColorBlock>() != null ? "mark" : b.name)
-                              .Append('[').Append(rt.localPosition.x.ToString("F0")).Append(" w").Append(rt.sizeDelta.x.ToString("F0")).Append(']');
-                    sb.Append('\n');
-                }
+            NormalGameLogic logic = pointer.transform.parent.GetComponent<NormalGameLogic>();
+            for (int i = 1; i < logic._ColorBlocks.Length; i++)
+            {
+                BaseColorBlock row = logic._ColorBlocks[i].GetComponent<BaseColorBlock>();
+                var blocks = new List<KeyValuePair<float, string>>();
+                foreach (DeepColorBlock b in row.DeepColorBlocks) if (b) blocks.Add(Block("dark", b.transform));
+                foreach (ShallowColorBlock b in row.ShallowColorBlocks)
+                    if (b) blocks.Add(Block(b.SpecialClick ? "light+" + b.SpecialClick.GetComponent<SpecialClick>().type : "light", b.transform));
+                foreach (TouchColorBlock b in row.TouchColorBlocks) if (b) blocks.Add(Block("mark", b.transform));
+                blocks.Sort((x, y) => x.Key.CompareTo(y.Key));
+                sb.Append("row ").Append(i).Append(" y=").Append(row.transform.localPosition.y.ToString("F0")).Append(':');
+                foreach (var b in blocks) sb.Append(' ').Append(b.Value);
+                sb.Append('\n');
+            }
         }
         return sb.Append("--------------").ToString();
+    }
+
+    /// <summary>A block as "kind[x wWidth]": its centre and its width (size times x scale).</summary>
+    static KeyValuePair<float, string> Block(string kind, Transform t)
+    {
+        float w = ((RectTransform)t).sizeDelta.x * t.localScale.x;
+        return new KeyValuePair<float, string>(t.localPosition.x, kind + "[" + t.localPosition.x.ToString("F0") + " w" + w.ToString("F0") + "]");
     }
 
     static void Describe(Transform t, string path, float alpha, StringBuilder sb)

@@ -20,6 +20,7 @@ namespace UnityEngine
         internal static Dictionary<string, Object> resources = new Dictionary<string, Object>();
         internal static List<Action<float>> tickers = new List<Action<float>>();
         internal static float time;
+        static bool loading;
         /// <summary>Where Debug.Log and print go; standard output unless the start points it elsewhere.</summary>
         public static Action<string> Log = Console.WriteLine;
         public static int frameCount { get; private set; }
@@ -30,7 +31,7 @@ namespace UnityEngine
             public Timer(float at, Action action) { this.at = at; this.action = action; }
         }
 
-        /// <summary>An empty scene. dataPath holds Resources/; saveDir is where PlayerPrefs are saved.</summary>
+        /// <summary>An empty scene, loading (no Awake until EndLoad). dataPath holds Resources/; saveDir is where PlayerPrefs are saved.</summary>
         public static void Reset(string dataPath, string saveDir)
         {
             roots = new List<Transform>(); coroutines = new List<Coroutine>(); timers = new List<Timer>();
@@ -40,6 +41,15 @@ namespace UnityEngine
             Directory.CreateDirectory(saveDir);
             PlayerPrefs.Load();
             Input.Clear();
+            loading = true;
+        }
+
+        /// <summary>Ends the scene's loading: as when a scene file loads, every object's fields are set
+        /// before any Awake runs; now the active objects wake.</summary>
+        public static void EndLoad()
+        {
+            loading = false;
+            foreach (Transform r in roots.ToArray()) AwakeTree(r);
         }
 
         public static IEnumerable<GameObject> RootObjects() { foreach (Transform t in roots.ToArray()) yield return t.gameObject; }
@@ -48,6 +58,7 @@ namespace UnityEngine
         public static GameObject MakePrefab(GameObject go, string resourcePath = null)
         {
             go.transform.SetParent(null, false);
+            roots.Remove(go.transform);
             go.isAsset = true;
             if (resourcePath != null) resources[resourcePath] = go;
             return go;
@@ -102,7 +113,7 @@ namespace UnityEngine
         internal static void AwakeTree(Transform t)
         {
             GameObject go = t.gameObject;
-            if (!go.activeInHierarchy) return;
+            if (loading || !go.activeInHierarchy) return;
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour m && !m.awoken) { m.awoken = true; Call(m, "Awake"); }
             foreach (Transform ch in t.children.ToArray()) AwakeTree(ch);

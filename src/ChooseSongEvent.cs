@@ -685,6 +685,7 @@ public class ChooseSongEvent : MonoBehaviour
         else
         {
             MusicManager.GetComponent<AudioSource>().Stop();
+            MusicManager.GetComponent<MusicManager>().isPauseMusic = true;
         }
     }
 

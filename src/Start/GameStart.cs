@@ -36,7 +36,7 @@ public static class GameStart
         saveDir = saveDir ?? Environment.GetEnvironmentVariable("GAME_SAVE_DIR")
             ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "rhythm-game");
         Engine.Reset(AppContext.BaseDirectory.TrimEnd('/', '\\'), saveDir);
-        if (scene == "Main") SceneBuilder.BuildMain();
+        if (scene == "Main" || scene == SceneBuilder.PressStartSceneName) SceneBuilder.BuildMain(scene != "Main");
         else if (scene == SceneBuilder.TestSceneName) SceneBuilder.BuildTestScene();
         else throw new ArgumentException("unknown scene " + scene);
         Engine.EndLoad();
@@ -154,18 +154,27 @@ public static class GameStart
             for (int i = 1; i < logic._ColorBlocks.Length; i++)
             {
                 BaseColorBlock row = logic._ColorBlocks[i].GetComponent<BaseColorBlock>();
-                var blocks = new List<KeyValuePair<float, string>>();
-                foreach (DeepColorBlock b in row.DeepColorBlocks) if (b) blocks.Add(Block("dark", b.transform));
-                foreach (ShallowColorBlock b in row.ShallowColorBlocks)
-                    if (b) blocks.Add(Block(b.SpecialClick ? "light+" + b.SpecialClick.GetComponent<SpecialClick>().type : "light", b.transform));
-                foreach (TouchColorBlock b in row.TouchColorBlocks) if (b) blocks.Add(Block("mark", b.transform));
-                blocks.Sort((x, y) => x.Key.CompareTo(y.Key));
-                sb.Append("row ").Append(i).Append(" y=").Append(row.transform.localPosition.y.ToString("F0")).Append(':');
-                foreach (var b in blocks) sb.Append(' ').Append(b.Value);
-                sb.Append('\n');
+                Row(sb.Append("row ").Append(i).Append(" y=").Append(row.transform.localPosition.y.ToString("F0")).Append(':'), row);
             }
         }
+        GameObject teachGo = Find("UICanvasNew/TeachCanvas");
+        TeachControll teach = teachGo != null ? teachGo.GetComponent<TeachControll>() : null;
+        if (teach != null && teachGo.activeInHierarchy && teachGo.GetComponent<CanvasGroup>().alpha > 0)
+            Row(sb.Append("tutorial: pointer at ").Append(teach.blockPointer.transform.localPosition).Append("\nbar:"), teach.blockbg);
         return sb.Append("--------------").ToString();
+    }
+
+    /// <summary>One row's blocks, left to right, and a line end.</summary>
+    static void Row(StringBuilder sb, BaseColorBlock row)
+    {
+        var blocks = new List<KeyValuePair<float, string>>();
+        foreach (DeepColorBlock b in row.DeepColorBlocks) if (b) blocks.Add(Block("dark", b.transform));
+        foreach (ShallowColorBlock b in row.ShallowColorBlocks)
+            if (b) blocks.Add(Block(b.SpecialClick ? "light+" + b.SpecialClick.GetComponent<SpecialClick>().type : "light", b.transform));
+        foreach (TouchColorBlock b in row.TouchColorBlocks) if (b) blocks.Add(Block("mark", b.transform));
+        blocks.Sort((x, y) => x.Key.CompareTo(y.Key));
+        foreach (var b in blocks) sb.Append(' ').Append(b.Value);
+        sb.Append('\n');
     }
 
     /// <summary>A block as "kind[x wWidth]": its centre and its width (size times x scale).</summary>

@@ -18,7 +18,7 @@ public static partial class SceneBuilder
     static GameObject menuChooseCanvas; // active only while shown: TestScroll takes every tap on its CDs' line
     static string menuShownLayer;       // the layer the UICanvasNew animator last showed
 
-    static void BuildMenus()
+    static void BuildMenus(bool pressStartFirst)
     {
         menuCanvas = GameStart.Find("UICanvasNew");
         menuShownLayer = null;
@@ -75,7 +75,8 @@ public static partial class SceneBuilder
         BuildMenuLevelUp(levelUp, number);
         BuildMenuTeach(teach, djAndPingPu);
 
-        // Press-start screen (its start button does what the splash does; nothing shows it).
+        // Press-start screen: its start button does what the splash does; the scripts show it only as the first
+        // screen (it fades itself out), so it replaces the splash in the PressStart scene. BlockLayer: its own fade-in cover.
         LoadingLayerEvent pressStart = press.GetComponent<LoadingLayerEvent>();
         pressStart.StartBox = new[] {
             Obj("StartBox_1", press.transform, new Vector3(-150, 200, 0), typeof(Image)).GetComponent<Image>(),
@@ -83,8 +84,11 @@ public static partial class SceneBuilder
         pressStart.StartButton = MenuBtn("StartButton", press.transform, 0, -400);
         pressStart.TeachCanvas = teach;
         pressStart.LayerCanvas = menuCanvas;
-        pressStart.BlockLayer = blockLayer;
+        pressStart.BlockLayer = Obj("BlockLayer", press.transform, typeof(Image), typeof(CanvasGroup));
+        pressStart.BlockLayer.GetComponent<CanvasGroup>().alpha = 0;
+        pressStart.BlockLayer.GetComponent<Image>().raycastTarget = false;
         pressStart.DJandPingPu = djAndPingPu;
+        if (pressStartFirst) { splash.SetActive(false); press.GetComponent<CanvasGroup>().alpha = 1; }
 
         // Achievements: under UICanvas, whose "StartLayer" animation leads back to the start screen.
         GameObject achieve = Obj("AchievementLayer", uiCanvas.transform, typeof(Animator), typeof(AchievementLayer), typeof(AchieveCallBack));
@@ -347,8 +351,8 @@ public static partial class SceneBuilder
         ev.DJandPingPu = djAndPingPu;
         ev.LayerCanvas = menuCanvas;
 
-        // Block and tap-effect prefabs: the run's (BuildRun).
-        ev.ShallowColorPreFabs = runShallowPrefab;
+        // Block and tap-effect prefabs: the run's (BuildRun), but light blocks 1 wide (the tutorial scales them to their width).
+        ev.ShallowColorPreFabs = Engine.MakePrefab(RunImg("TeachShallowColorBlock", null, Vector3.zero, new Vector2(1, 262), typeof(ShallowColorBlock)));
         ev.DeepColorPreFabs = runDeepPrefab;
         ev.TouchBlockColorPreFabs = runTouchPrefab;
         ev.ClickImagePrefabs = runClickPrefab;

@@ -155,7 +155,7 @@ public static partial class SceneBuilder
     static void MenuShow(string layer)
     {
         ShowLayer(menuCanvas, layer ?? "");
-        menuChooseCanvas.SetActive(layer == "ChooseCanvas");
+        if (layer != null) menuChooseCanvas.SetActive(layer == "ChooseCanvas"); // a leaving choose screen stays until its leave events ran
         menuShownLayer = layer;
     }
 

@@ -93,7 +93,7 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
-            Collect(transform, includeInactive, list);
+            if (includeInactive || activeInHierarchy) Collect(transform, includeInactive, list);
             return list.ToArray();
         }
         static void Collect<T>(Transform t, bool inactive, List<T> list)

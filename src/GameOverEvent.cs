@@ -406,9 +406,9 @@ public class GameOverEvent : MonoBehaviour
 
         int curCombo = gameconfig.MaxCombo;
         int curIndex = -1;//是否有创造排名的
-        // Combo ranks are held in slots 1 to 3; a new combo above several saved ranks overwrites
-        // every one it beats, and curIndex keeps the highest slot it beat, used for the "new"
-        // marker.
+        // Combo ranks are held in slots 1 to 3; a new combo takes the first rank it beats and each
+        // beaten record moves down one rank. curIndex keeps the new combo's slot, used for the
+        // "new" marker.
         for (int i = 0; i < 3; i++)
         {
             int clubMaxCombo = UserData.getMaxCombo(i + 1);
@@ -417,9 +417,10 @@ public class GameOverEvent : MonoBehaviour
                 if (curIndex == -1)
                 {
                     curIndex = i;
+                    SDKManager.Instance.PlayerTracePoint(curCombo);
                 }
                 UserData.setMaxCombo(i + 1, curCombo);
-                SDKManager.Instance.PlayerTracePoint(curCombo);
+                curCombo = clubMaxCombo;
             }
         }
 
@@ -482,7 +483,7 @@ public class GameOverEvent : MonoBehaviour
         {
 
         }
-        else if (UserData.getPlayerGold() > levelGoldAwardNot[curClubLevel - 1])
+        else if (UserData.getPlayerGold() >= levelGoldAwardNot[curClubLevel - 1])
         {
             LevelUp.gameObject.SetActive(true);
             LevelUp.transform.DOKill();

@@ -65,6 +65,7 @@ public class Test : MonoBehaviour {
     // Use this for initialization
     void Awake()
     {
+        ownImage = GetComponent<Image>();
         Debug.Log(this.name+"OnStart");
     }
 

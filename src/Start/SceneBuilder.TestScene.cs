@@ -8,8 +8,8 @@ public static partial class SceneBuilder
     public static void BuildTestScene()
     {
         Transform canvas = Obj("Canvas", null).transform;
-        Obj("bg", canvas, typeof(Image), typeof(Test));
-        Obj("dark", canvas, typeof(Image), typeof(Test)).GetComponent<Image>().color = new Color(0.2f, 0.2f, 0.2f);
+        Obj("bg", canvas, typeof(Image), typeof(Test)).GetComponent<Image>().color = new Color(0.9f, 0.4f, 0.3f);
+        Obj("dark", canvas, typeof(Image), typeof(Test)).GetComponent<Image>().color = new Color(0.3f, 0.1f, 0.1f);
         Obj("bg_1", canvas, new Vector3(-200, 400, 0), typeof(Image));
         Obj("dark_1", canvas, new Vector3(200, 400, 0), typeof(Image));
         Btn("ChangeColor", canvas).gameObject.AddComponent<ChangeColor>();

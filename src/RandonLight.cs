@@ -78,6 +78,7 @@ public class RandonLight : MonoBehaviour {
 				isMove=false;
 				Light=Instantiate(LightPreFabs,_RandomVectorList[rand][0],Quaternion.identity) as GameObject;
 				Move(_RandomVectorList[rand]);
+				LightNumberControl++;
 			}
 
 		}

@@ -105,7 +105,7 @@ public static partial class SceneBuilder
         // units; the tap animation shrinks them to 0 and brings them back to 100).
         GameObject pointer = Obj("blockPointer", mainCanvas.transform, new Vector3(362.5f, 270, 0), typeof(PlayerMove));
         pointer.GetComponent<RectTransform>().sizeDelta = new Vector2(25, 262);
-        Image trulyPointer = RunImg("TrulyPointer", pointer.transform, Vector3.zero, new Vector2(25, 262)).GetComponent<Image>();
+        Image trulyPointer = RunImg("TrulyPointer", pointer.transform, Vector3.zero, new Vector2(25, 262), typeof(PlayerShake)).GetComponent<Image>();
         trulyPointer.raycastTarget = false;
         RunSprite(RunSquare("bigsquare", pointer.transform, 60), "bigSquare_blue");
         RunSprite(RunSquare("smallsquare", pointer.transform, -90), "smallSquare_blue");
@@ -221,6 +221,7 @@ public static partial class SceneBuilder
         lights.LightPreFabs = lightPrefab;
         lights.UIAnimator = uiCanvasNew.GetComponent<Animator>();
         lights.MaxNumber = 30;
+        lights.SavePointGameObject = Obj("SavePoint", layer.transform); // the point its SaveLightPoint flag records
 
         // ---- PlayerMove ----
         PlayerMove move = pointer.GetComponent<PlayerMove>();

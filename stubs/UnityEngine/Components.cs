@@ -158,9 +158,10 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material _material;
+        internal bool ownsMaterial; // as in Unity, `material` is this renderer's own copy (a clone's first access copies the shared one)
         public bool enabled = true;
-        public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
+        public Material material { get { if (!ownsMaterial) { _material = _material == null ? new Material() : new Material(_material); ownsMaterial = true; } return _material; } set { _material = value; ownsMaterial = true; } }
+        public Material sharedMaterial { get { return _material ?? (_material = new Material()); } set { _material = value; ownsMaterial = false; } }
     }
 
     public class SpriteRenderer : Renderer

@@ -361,6 +361,7 @@ namespace UnityEngine
                 Component cc = c.ShallowCopy();
                 cc.gameObject = go;
                 if (cc is MonoBehaviour m) { m.awoken = false; m.started = false; }
+                if (cc is Renderer rr) rr.ownsMaterial = false;
                 go.components.Add(cc);
                 map[c] = cc;
             }

@@ -297,7 +297,11 @@ public static partial class SceneBuilder
         ShowTextFromTexture gold = Obj("curGoldText", t, new Vector3(0, 150, 0), typeof(ShowTextFromTexture)).GetComponent<ShowTextFromTexture>();
         gold.NumberPrefabs = number;   // a gold display: isGold stays true
         ev.curGoldText = gold.gameObject;
-        ev.LevelParticle = Obj("LevelParticle", t);
+        ev.LevelParticle = Obj("LevelParticle", t, typeof(Image), typeof(CanvasGroup), typeof(RotateAndScale), typeof(AlphaAction));
+        RotateAndScale burst = ev.LevelParticle.GetComponent<RotateAndScale>();
+        burst.isBegin = true;       // spins and pulses (one shrink and regrow) while shown for its second
+        burst.duration = 0.5f;
+        burst.rotatejiaodu = 360;
         ev.LevelParticle.SetActive(false);
         ev.GoalBgGameObject = MenuBtn("GoalBg", t, -300, -580).gameObject;
         ev.completeMission = Obj("completeMission", t, typeof(Image));

@@ -249,9 +249,10 @@ public static partial class SceneBuilder
         music.UnlockTipPrefabs = unlockTip;
         music.NormalGameObject = mainCanvas;
 
-        // The gold shown in a run (GameConfig.addGold).
+        // The gold shown in a run (GameConfig.addGold sets its number): not a saved-gold display, whose Update
+        // would put the saved gold back every frame.
         GameObject textImage = Obj("TextImage", Named("UICanvas").transform, new Vector3(220, 540, 0), typeof(ShowTextFromTexture));
-        RunNumberText(textImage, goldDigit, true);
+        RunNumberText(textImage, goldDigit, false);
 
         // Resources prefab "ShowGoldEffect" (GetGoldEffect.CreateGoldEffect).
         GameObject goldEffect = Obj("ShowGoldEffect", null, typeof(CanvasGroup), typeof(GetGoldEffect));

@@ -158,7 +158,7 @@ public static class GameStart
                 foreach (DeepColorBlock b in row.DeepColorBlocks) if (b) blocks.Add(Block("dark", b.transform));
                 foreach (ShallowColorBlock b in row.ShallowColorBlocks)
                     if (b) blocks.Add(Block(b.SpecialClick ? "light+" + b.SpecialClick.GetComponent<SpecialClick>().type : "light", b.transform));
-                foreach (TouchColorBlock b in row.TouchColorBlocks) if (b) blocks.Add(Block("mark", b.transform));
+                if (row.TouchColorBlocks != null) foreach (TouchColorBlock b in row.TouchColorBlocks) if (b) blocks.Add(Block("mark", b.transform));
                 blocks.Sort((x, y) => x.Key.CompareTo(y.Key));
                 sb.Append("row ").Append(i).Append(" y=").Append(row.transform.localPosition.y.ToString("F0")).Append(':');
                 foreach (var b in blocks) sb.Append(' ').Append(b.Value);

@@ -128,14 +128,14 @@ public static partial class SceneBuilder
 
         Animator shopAnim = shopContent.GetComponent<Animator>();
         anim.runtimeAnimatorController = new RuntimeAnimatorController()
-            .On("JoinLeave", () => "LeaveAnimation", ClipLength, a => MenuShow(null),
+            .On("JoinLeave", () => "LeaveAnimation", ClipLength, a => { if (menuShownLayer == "ShopLayer") shopAnim.SetTrigger("LeaveShop"); MenuShow(null); },
                 () => menuShownLayer == "ChooseCanvas"
                     ? new[] { "LeaveTHeChoose", "eachTypeChangeUIFromLayerType" }
                     : new[] { "eachTypeChangeUIFromLayerType" })
             .On("JoinTaskLeave", "TaskLeaveAnimation", ClipLength, a => MenuShow(null), "LeaveTHeChoose", "eachTypeChangeUIFromLayerType")
             .On("JoinStart", "StartAnimation", ClipLength, a => MenuShow("StartLayer"), "initStartLayerData")
             .On("JoinChoose", "ChooseAnimation", ClipLength, a => MenuShow("ChooseCanvas"), "ChooseSceneCallBack")
-            .On("JoinLevelUp", "LevelUpAnimation", ClipLength, a => MenuShow("LevelUpCanvas"), "LevelUpSceneCallBack")
+            .On("JoinLevelUp", "LevelUpAnimation", ClipLength, a => MenuShow("LevelUpCanvas"), "initMission", "LevelUpSceneCallBack") // the level-up pays into slot 0's club mission
             .On("JoinTask", () => UserData.getLastUI() == "JoinNoBossTask" ? "NOBossTaskAnimation" : "TaskAnimation", ClipLength,
                 a => MenuShow("TaskLayer"), () => new[] { "initMission", "initTaskLayerText" })
             .On("JoinShop", "ShopAnimation", ClipLength, a => { MenuShow("ShopLayer"); shopAnim.SetTrigger("JoinShop"); })
@@ -280,7 +280,8 @@ public static partial class SceneBuilder
         move.layer = ev;
         move.BlockImage = blockImage;
         content.GetComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController()
-            .On("JoinShop", "ShopContentMove", ClipLength, null, "BLockLayerCallBack", "playMoveCallBack", "BLockLayerCallBack");
+            .On("JoinShop", "ShopContentMove", ClipLength, null, "BLockLayerCallBack", "playMoveCallBack", "BLockLayerCallBack")
+            .On("LeaveShop", "ShopContentMoveBack", ClipLength, null, "playMoveCallBackReverse");
         return move;
     }
 

@@ -136,6 +136,11 @@ public class MissionManager : MonoBehaviour
             PlayerPrefs.Save();
             NewRandomMissionWithOutScore();
         }
+        else
+        {
+            // A later launch puts the saved missions back in their slots (the level-up counts slot 0's).
+            FirstInitMission();
+        }
     }
     
     /// <summary>

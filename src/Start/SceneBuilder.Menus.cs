@@ -139,7 +139,7 @@ public static partial class SceneBuilder
             .On("JoinTaskLeave", "TaskLeaveAnimation", ClipLength, a => MenuShow(null), "LeaveTHeChoose", "eachTypeChangeUIFromLayerType")
             .On("JoinStart", "StartAnimation", ClipLength, a => MenuShow("StartLayer"), "initStartLayerData")
             .On("JoinChoose", "ChooseAnimation", ClipLength, a => MenuShow("ChooseCanvas"), "ChooseSceneCallBack")
-            .On("JoinLevelUp", "LevelUpAnimation", ClipLength, a => MenuShow("LevelUpCanvas"), "initMission", "LevelUpSceneCallBack") // the level-up pays into slot 0's club mission
+            .On("JoinLevelUp", "LevelUpAnimation", ClipLength, a => MenuShow("LevelUpCanvas"), "LevelUpSceneCallBack")
             .On("JoinTask", () => UserData.getLastUI() == "JoinNoBossTask" ? "NOBossTaskAnimation" : "TaskAnimation", ClipLength,
                 a => MenuShow("TaskLayer"), () => new[] { "initMission", "initTaskLayerText" })
             .On("JoinShop", "ShopAnimation", ClipLength, a => { MenuShow("ShopLayer"); shopAnim.SetTrigger("JoinShop"); })

@@ -37,7 +37,8 @@ namespace UnityEngine
                 }
             });
         }
-        public void Play() { EnsureTicking(); playing = true; paused = false; time = 0; }
+        /// <summary>Starts the clip from its beginning; a paused source resumes instead, as the engine does.</summary>
+        public void Play() { EnsureTicking(); if (!(playing && paused)) time = 0; playing = true; paused = false; }
         public void Stop() { playing = false; paused = false; time = 0; }
         public void Pause() { paused = true; }
         public void UnPause() { paused = false; }

@@ -31,9 +31,6 @@ namespace DG.Tweening
         internal int completedLoops;
 
         protected Tween() { TweenManager.Add(this); }
-        public bool IsPlaying() { return playing && !killed; }
-        public bool IsActive() { return !killed; }
-        public float Duration() { return duration; }
 
         public void Kill(bool complete = false)
         {
@@ -51,7 +48,6 @@ namespace DG.Tweening
             Goto(0);
             playing = true;
         }
-        public void Complete() { Kill(true); }
 
         internal abstract void Startup();
         internal abstract void Goto(float time);
@@ -121,7 +117,6 @@ namespace DG.Tweening
             duration = Math.Max(duration, at + t.delay + t.duration * Math.Max(t.loops, 1));
             return this;
         }
-        public Sequence AppendInterval(float interval) { duration += interval; return this; }
         public Sequence AppendCallback(TweenCallback cb) { return InsertCallback(duration, cb); }
         public Sequence InsertCallback(float at, TweenCallback cb)
         {
@@ -244,7 +239,6 @@ namespace DG.Tweening
         {
             return TweenManager.Make<float, Plugins.Options.FloatOptions>(null, () => getter(), v => setter(v), endValue, duration, TweenManager.Lf);
         }
-        public static int Kill(object target, bool complete = false) { return TweenManager.KillTarget(target, complete); }
     }
 
     public static class DOVirtual
@@ -263,15 +257,11 @@ namespace DG.Tweening
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops == 0 ? 1 : loops; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType type) where T : Tween { t.loopType = type; return t.SetLoops(loops); }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
-        public static T SetUpdate<T>(this T t, bool independentUpdate) where T : Tween { return t; }
-        public static T SetAutoKill<T>(this T t, bool autoKill = true) where T : Tween { return t; }
     }
 
     public static class ShortcutExtensions
     {
         public static int DOKill(this Component target, bool complete = false) { return TweenManager.KillTarget(target, complete); }
-        public static int DOKill(this Material target, bool complete = false) { return TweenManager.KillTarget(target, complete); }
 
         public static TweenerCore<Vector3, Vector3, Plugins.Options.VectorOptions> DOMove(this Transform t, Vector3 end, float duration, bool snapping = false)
         {

@@ -44,7 +44,6 @@ namespace UnityEngine
         public void UnPause() { paused = false; }
         /// <summary>The clips are silent: every band is zero.</summary>
         public float[] GetSpectrumData(int numSamples, int channel, FFTWindow window) { return new float[numSamples]; }
-        public void GetSpectrumData(float[] samples, int channel, FFTWindow window) { Array.Clear(samples, 0, samples.Length); }
     }
 
     /// <summary>What the scene's animator controller holds: per trigger, the state entered, its clip's
@@ -121,7 +120,6 @@ namespace UnityEngine
         {
             return new AnimatorStateInfo { name = current, normalizedTime = pending == null ? 1 : stateTime / Math.Max(pending.length, 1e-4f) };
         }
-        public void Play(string state) { current = state; }
     }
 
     public class CanvasGroup : Behaviour
@@ -153,7 +151,6 @@ namespace UnityEngine
         public Material() { }
         public Material(Material m) { color = m.color; foreach (var p in m.colors) colors[p.Key] = p.Value; }
         public void SetColor(string property, Color c) { colors[property] = c; if (property == "_Color") color = c; }
-        public Color GetColor(string property) { return colors.TryGetValue(property, out Color c) ? c : color; }
     }
 
     public class Renderer : Component
@@ -162,7 +159,6 @@ namespace UnityEngine
         internal bool ownsMaterial; // as in Unity, `material` is this renderer's own copy (a clone's first access copies the shared one)
         public bool enabled = true;
         public Material material { get { if (!ownsMaterial) { _material = _material == null ? new Material() : new Material(_material); ownsMaterial = true; } return _material; } set { _material = value; ownsMaterial = true; } }
-        public Material sharedMaterial { get { return _material ?? (_material = new Material()); } set { _material = value; ownsMaterial = false; } }
     }
 
     public class SpriteRenderer : Renderer
@@ -175,8 +171,6 @@ namespace UnityEngine
     {
         public bool loop;
         public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 
     /// <summary>The platform's leaderboard: none is signed in here, so a report fails.</summary>
@@ -208,7 +202,6 @@ namespace UnityEngine
         {
             Debug.Log("(Android) " + className + "." + method + "(" + string.Join(", ", args) + "): no ad shown, no reward");
         }
-        public T Call<T>(string method, params object[] args) { Call(method, args); return default(T); }
         public void Dispose() { }
     }
 }

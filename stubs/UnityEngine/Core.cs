@@ -51,9 +51,7 @@ namespace UnityEngine
         bool _active = true;
         public Transform transform { get; private set; }
         public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] types)
         {
@@ -171,7 +169,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return _go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return _go.GetComponent(type); }
         public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return _go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
         internal Component ShallowCopy() { return (Component)MemberwiseClone(); }
         public override string ToString() { return (_go != null ? _go.name : "?") + " (" + GetType().Name + ")"; }
@@ -208,7 +205,6 @@ namespace UnityEngine
         {
             Engine.timers.Add(new Engine.Timer(Engine.time + time, () => { if (this) Engine.Call(this, methodName); }));
         }
-        public void CancelInvoke() { }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -217,8 +213,6 @@ namespace UnityEngine
             Engine.Step(co);
             return co;
         }
-        public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true; }
-        public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
     }
 
     public class Transform : Component, IEnumerable
@@ -237,12 +231,9 @@ namespace UnityEngine
 
         public override Transform transform { get { return this; } }
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-        public Transform root { get { Transform t = this; while (t._parent != null) t = t._parent; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-        public int GetSiblingIndex() { return _parent == null ? Engine.roots.IndexOf(this) : _parent.children.IndexOf(this); }
-        public void SetAsLastSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
 
         public Vector3 lossyScale { get { return _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
         public Vector3 position
@@ -255,8 +246,6 @@ namespace UnityEngine
             get { return _parent == null ? localEulerAngles : _parent.eulerAngles + localEulerAngles; }
             set { localEulerAngles = _parent == null ? value : value - _parent.eulerAngles; }
         }
-        public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
-        public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
 
         /// <summary>Scale and offset only: rotations are kept but do not move points.</summary>
         public Vector3 TransformPoint(Vector3 p) { return position + Vector3.Scale(lossyScale, p); }
@@ -267,7 +256,6 @@ namespace UnityEngine
         }
         public void Rotate(Vector3 e) { localEulerAngles += e; }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Translate(Vector3 d) { position += d; }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -299,7 +287,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
     }
 
     public class RectTransform : Transform

@@ -24,7 +24,6 @@ namespace UnityEngine
         internal static void Clear() { down = up = held = false; mousePosition = Vector3.zero; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
-        public static bool GetMouseButton(int button) { return button == 0 && held; }
     }
 
     /// <summary>The display the scripts lay out for (750 x 1334 design units).</summary>
@@ -37,10 +36,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Log("Warning: " + message); }
-        public static void LogError(object message) { Log("Error: " + message); }
         public static void LogException(Exception e) { Log("Exception: " + e); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
@@ -52,7 +48,6 @@ namespace UnityEngine
         public static string persistentDataPath = ".";
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static void OpenURL(string url) { Debug.Log("(Application) OpenURL " + url); }
-        public static void Quit() { Debug.Log("(Application) Quit"); }
     }
 
     public static class ScreenCapture
@@ -94,14 +89,9 @@ namespace UnityEngine
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int def) { return values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : def; }
         public static void SetInt(string key, int v) { values[key] = v.ToString(CultureInfo.InvariantCulture); }
-        public static float GetFloat(string key, float def = 0) { return values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : def; }
-        public static void SetFloat(string key, float v) { values[key] = v.ToString(CultureInfo.InvariantCulture); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string def) { return values.TryGetValue(key, out string v) ? v : def; }
         public static void SetString(string key, string v) { values[key] = v; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
-        public static void DeleteAll() { values.Clear(); }
     }
 
     public class TextAsset : Object
@@ -123,7 +113,6 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path, Type type)
         {

@@ -13,8 +13,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 }
@@ -47,7 +45,6 @@ namespace UnityEngine.UI
         public bool raycastTarget = true;
         Material _material;
         public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
         public void SetNativeSize() { }
     }
 

@@ -98,14 +98,10 @@ public static class GameStart
     static void Click(string path, string[] w)
     {
         GameObject go = Find(path);
-        string why = Blocked(go);
-        if (why != null) { Engine.Log("(start) tap on " + path + " does nothing: " + why); return; }
-        Vector3 pos = w.Length >= 4 && IsNumber(w[w.Length - 1]) && IsNumber(w[w.Length - 2])
-            ? new Vector3(F(w[w.Length - 2]), F(w[w.Length - 1]), 0) : ScreenPoint(go);
-        var data = new PointerEventData { position = pos, pressPosition = pos };
-        Engine.SetPointer(pos, true, false);
-        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
-        Engine.Frame();
+        bool at = w.Length >= 4 && IsNumber(w[w.Length - 1]) && IsNumber(w[w.Length - 2]);
+        PointerEventData data = Press(go, path, "tap", at ? new Vector3(F(w[w.Length - 2]), F(w[w.Length - 1]), 0) : (Vector3?)null);
+        if (data == null) return;
+        Vector3 pos = data.position;
         Engine.SetPointer(pos, false, true);
         foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
         foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>()) h.OnPointerClick(data);
@@ -114,16 +110,25 @@ public static class GameStart
         Engine.Frame();
     }
 
+    /// <summary>The pointer goes down on the object (at pos, or its place) for one frame; null, said, when a tap would not reach it.</summary>
+    static PointerEventData Press(GameObject go, string path, string verb, Vector3? at)
+    {
+        string why = Blocked(go);
+        if (why != null) { Engine.Log("(start) " + verb + " on " + path + " does nothing: " + why); return null; }
+        Vector3 pos = at ?? ScreenPoint(go);
+        var data = new PointerEventData { position = pos, pressPosition = pos };
+        Engine.SetPointer(pos, true, false);
+        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+        Engine.Frame();
+        return data;
+    }
+
     static void Drag(string path, float x1, float y1, float x2, float y2)
     {
         GameObject go = Find(path);
-        string why = Blocked(go);
-        if (why != null) { Engine.Log("(start) drag on " + path + " does nothing: " + why); return; }
         var start = new Vector3(x1, y1, 0);
-        var data = new PointerEventData { position = start, pressPosition = start };
-        Engine.SetPointer(start, true, false);
-        foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
-        Engine.Frame();
+        PointerEventData data = Press(go, path, "drag", start);
+        if (data == null) return;
         const int steps = 10;
         Vector3 last = start;
         for (int i = 1; i <= steps; i++)

@@ -100,9 +100,8 @@ public class GameTimeManager : MonoBehaviour
             }
             curMinutes -= leaveTime.hour;
 
-            // With no whole hour or minute passed the display stays at 8 hours 0 minutes instead
-            // of 8 hours 60.
-            if (curMinutes == 8)
+            // With no whole minute passed the display shows 0 minutes instead of 60.
+            if (leaveTime.minutes == 0)
             {
                 curSecond = 0;
             }

@@ -55,6 +55,9 @@ public class SongItem : MonoBehaviour
 
     public void closeTheButton()
     {
-        unLockTheButton();
+        if (GetComponent<Button>().interactable)
+        {
+            unLockTheButton();
+        }
     }
 }

@@ -44,7 +44,7 @@ public static partial class SceneBuilder
 
         // Splash: after 8 s it fades and sends a first-time player to the tutorial, else to the start screen.
         LoadingControll loading = splash.GetComponent<LoadingControll>();
-        loading.MainCanvas = menuCanvas;
+        loading.MainCanvas = djAndPingPu; // the splash's end shows the DJ, as the tutorial's and the press-start screen's do
         loading.LayerAnimator = menuCanvas.GetComponent<Animator>();
         loading.TeachCanvas = teach.GetComponent<TeachControll>();
         loading.canvas = splash.GetComponent<CanvasGroup>();

@@ -21,6 +21,8 @@ namespace UnityEngine
         bool ticking;
 
         public bool isPlaying { get { return playing && !paused; } }
+        /// <summary>Stand-in only, for the start's `screen`: stopped by Pause and not yet resumed.</summary>
+        public bool isPaused { get { return playing && paused; } }
 
         void EnsureTicking()
         {

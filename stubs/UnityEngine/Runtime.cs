@@ -107,6 +107,8 @@ namespace UnityEngine
     {
         public static float PlaceholderLength = 30f;
         public float length = PlaceholderLength;
+        /// <summary>Stand-in only: the Resources path the clip was loaded from, for the start's `screen`.</summary>
+        public string resourcePath;
     }
 
     public static class Resources
@@ -130,7 +132,7 @@ namespace UnityEngine
             if (!placeholders.TryGetValue(key, out o))
             {
                 if (type == typeof(Sprite)) o = new Sprite { name = Path.GetFileName(path) };
-                else if (type == typeof(AudioClip)) o = new AudioClip { name = Path.GetFileName(path) };
+                else if (type == typeof(AudioClip)) o = new AudioClip { name = Path.GetFileName(path), resourcePath = path };
                 else return null;
                 placeholders[key] = o;
             }

@@ -73,6 +73,9 @@ namespace Game.Tests
             Assert.Equal(104, game.Invoke("UserData", "getEachAlbumLastSongForID", 1));
             Assert.Equal((float)game.Find(C + "SongList/CDSong_1/Song_4").transform.localPosition.y, (float)game.Find(C + "SelectImage").transform.localPosition.y);
             Assert.Equal(104, game.Component("MusicManager", "MusicManager").curSongID);
+            // Closing the other rows leaves a locked one locked.
+            Assert.Contains("Song_5 does nothing: not interactable", game.Do("click " + C + "SongList/CDSong_1/Song_5"));
+            Assert.Equal(104, game.Invoke("UserData", "getEachAlbumLastSongForID", 1));
 
             game = Choose(save);
             Assert.Equal(104, game.Component("MusicManager", "MusicManager").curSongID);

@@ -39,6 +39,7 @@ namespace Game.Tests
             shown = later.Do("wait 10\nscreen");
             Assert.Contains("StartLayer/StartButton", shown);
             Assert.DoesNotContain("TeachCanvas", shown);
+            Assert.Contains("DJandPingPu/DJ", shown);   // the splash's end shows the DJ
             Assert.Equal("MainSong", later.Component("MusicManager", "UnityEngine.AudioSource").clip.name);
         }
 

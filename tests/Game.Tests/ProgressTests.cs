@@ -146,6 +146,8 @@ namespace Game.Tests
 
             game.Invoke("UserData", "setBeginMissionTime", DateTime.Now.AddMinutes(-30).ToString());
             Assert.Contains(text + "  \"7  Hour\t30  Min\t\"", game.Do("wait 1.1\nscreen"));
+            game.Invoke("UserData", "setBeginMissionTime", DateTime.Now.AddHours(-3).AddSeconds(-20).ToString());
+            Assert.Contains(text + "  \"5  Hour\t0  Min\t\"", game.Do("wait 1.1\nscreen"));
             game.Invoke("UserData", "setBeginMissionTime", DateTime.Now.AddHours(-8).ToString());
             Assert.Contains(text + "  \"单局连击达到", game.Do("wait 1.1\nscreen"));   // a new combo mission
             Assert.Equal(0, game.Invoke("UserData", "getIsMissionBegin"));

@@ -139,7 +139,7 @@ namespace Game.Tests
         [Fact]
         public void GoldPickupMakesThreeGoldLinesThatRaiseTheRunsGold()
         {
-            var game = AtTask();
+            var game = AtTask(2);
             game.Do("click UICanvasNew/TaskLayer/PlayButton\nwait 4.6");
             Play(game, 60, "_GoldClick_", s => s.Contains("row 2 y=2: light[0 w750]"));
             string shown = game.Do("screen");

@@ -18,9 +18,7 @@ namespace Game.Tests
             shown = game.Do("wait 12\nscreen");
             Assert.Contains("UICanvasNew/StartLayer/StartButton", shown);
             Assert.DoesNotContain("TeachCanvas/TouchArea", shown);
-            dynamic music = game.Component("MusicManager", "UnityEngine.AudioSource");
-            Assert.True(music.isPlaying);
-            Assert.Equal("MainSong", music.clip.name);
+            Assert.Contains("music: music/MainSong playing", shown);
 
             shown = game.Do("click UICanvasNew/StartLayer/StartButton\nwait 1.5\nscreen");
             Assert.Contains("CDSong_1/Song_1", shown);

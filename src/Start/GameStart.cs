@@ -166,7 +166,7 @@ public static class GameStart
         TeachControll teach = teachGo != null ? teachGo.GetComponent<TeachControll>() : null;
         if (teach != null && teachGo.activeInHierarchy && teachGo.GetComponent<CanvasGroup>().alpha > 0)
             Row(sb.Append("tutorial: pointer at ").Append(teach.blockPointer.transform.localPosition).Append("\nbar:"), teach.blockbg);
-        AudioSource music = Find("MusicManager").GetComponent<AudioSource>();
+        AudioSource music = (Find("MusicManager") ?? Find("Canvas/audioTest")).GetComponent<AudioSource>();   // the test scene's music is audioTest's
         sb.Append("music: ").Append(music.clip != null ? music.clip.resourcePath ?? music.clip.name : "none")
           .Append(music.isPlaying ? " playing" : music.isPaused ? " paused" : " stopped").Append('\n');
         return sb.Append("--------------").ToString();

@@ -48,6 +48,7 @@ public class ComboControl : MonoBehaviour
 	/// </summary>
 	public void resetAllData ()
 	{
+		qian.gameObject.SetActive (false);
 		bai.gameObject.SetActive (false);
 		shi.gameObject.SetActive (false);
 		ge.gameObject.SetActive (false);
@@ -189,6 +190,7 @@ public class ComboControl : MonoBehaviour
 			sb.Append (gewei);
 			ge.GetComponent<Image> ().sprite = UISpriteAltas.LoadGameSprite (sb.ToString ());
 			ge.GetComponent<Image> ().SetNativeSize ();
+			qian.gameObject.SetActive (false);
 			bai.gameObject.SetActive (true);
 			shi.gameObject.SetActive (true);
 			ge.gameObject.SetActive (true);
@@ -209,8 +211,9 @@ public class ComboControl : MonoBehaviour
 			sb.Append (gewei);
 			ge.GetComponent<Image> ().sprite = UISpriteAltas.LoadGameSprite (sb.ToString ());
 			ge.GetComponent<Image> ().SetNativeSize ();
-			// At two digits the hundreds sprite is hidden, so a value left from a larger combo
-			// does not show.
+			// At two digits the thousands and hundreds sprites are hidden, so a value left from a
+			// larger combo does not show.
+			qian.gameObject.SetActive (false);
 			bai.gameObject.SetActive (false);
 			shi.gameObject.SetActive (true);
 			ge.gameObject.SetActive (true);
@@ -223,6 +226,7 @@ public class ComboControl : MonoBehaviour
 			ge.GetComponent<Image> ().sprite = UISpriteAltas.LoadGameSprite (sb.ToString ());
 			ge.GetComponent<Image> ().SetNativeSize ();
 			ge.transform.GetComponent<RectTransform> ().anchoredPosition = new Vector3 (geweiVec [0], 0f, 0f);
+			qian.gameObject.SetActive (false);
 			bai.gameObject.SetActive (false);
 			shi.gameObject.SetActive (false);
 			ge.gameObject.SetActive (true);
@@ -246,6 +250,7 @@ public class ComboControl : MonoBehaviour
 		this._strengthY = strengthy;
 		this._duration = duration;
 		isShake = true;
+		curtime = 0;
 		beginPoint = transform.localPosition;
 	}
 	// Update is called once per frame

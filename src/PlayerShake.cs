@@ -26,10 +26,12 @@ public class PlayerShake : MonoBehaviour {
 		this._strengthX = strengthx;
 		this._strengthY = strengthy;
 		this._duration = duration;
-		isShake = true;
 		// Each random offset is added to this position, and the marker returns to it when the
-		// shake ends.
-		beginPoint = transform.localPosition;
+		// shake ends. A shake still running keeps the position it saved, and its time starts again.
+		if (!isShake)
+			beginPoint = transform.localPosition;
+		isShake = true;
+		curtime = 0;
 		GameObject.Find ("Main Camera").GetComponent<CameraShake> ().RunShake ();
 		
 	}

@@ -906,6 +906,7 @@ public class TeachControll : MonoBehaviour
                     reachArray.transform.Find("Mission_1").gameObject.SetActive(true);
                     _MissionBools[0] = true;
                 }
+                changeGrayTime = 1f;
                 isChangeGray = true;
                 moveBegin = false;
 

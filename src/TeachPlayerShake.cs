@@ -44,9 +44,12 @@ public class TeachPlayerShake : MonoBehaviour {
         _strengthX = strengthx;
         _strengthY = strengthy;
         _duration = duration;
+        // The shake ends by restoring this point, so it must be read before any jitter is applied:
+        // a shake still running keeps the point it saved, and only its time starts again.
+        if (!isShake)
+            beginPoint = this.transform.localPosition;
         isShake = true;
-        // The shake ends by restoring this point, so it must be read before any jitter is applied.
-        beginPoint = this.transform.localPosition;
+        curtime = 0;
         // Needs an object named "Main Camera" with a CameraShake component.
         GameObject.Find("Main Camera").GetComponent<CameraShake>().RunShake();
     }

@@ -274,6 +274,12 @@ public class Test : MonoBehaviour {
             this.H = -1;
             return;
         }
+        // Grey has no hue either, so it takes the same marker instead of dividing by a zero delta.
+        if (delta == 0)
+        {
+            this.H = -1;
+            return;
+        }
         //比较得到H值
         if (R == max)
         {
@@ -314,7 +320,8 @@ public class Test : MonoBehaviour {
         if (H < 0)
             H = H + 360;
         V = Mathf.Max(R, G, B);
-        S = (min - max) / min;
+        // Black has no saturation, so S is 0 there instead of 0/0.
+        S = min == 0 ? 0 : (min - max) / min;
         return H;
     }
     //HSV颜色空间转换到RGB颜色

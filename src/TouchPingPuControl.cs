@@ -30,7 +30,7 @@ public class TouchPingPuControl : MonoBehaviour {
         int[] _tempValues = new int[] { 20,18,18,17,16,15,12,10,10,8,6,4 };
         for (int i= _tempValues.Length-1; i>0;i--)
         {
-            int r = UnityEngine.Random.Range(0, _tempValues.Length-1); 
+            int r = UnityEngine.Random.Range(0, i + 1);
             int temp = _tempValues[r];
             _tempValues[r] = _tempValues[i];
             _tempValues[i] = temp;

@@ -4,6 +4,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Loads point lists from testData at start into RandonLight._RandomVectorList, and can append a
@@ -95,6 +96,7 @@ public class XmlManager : MonoBehaviour {
 		string path = GetFilepath("testData");
 		XmlReader reader = XmlReader.Create(path, settings);
 		xmlDoc.Load(reader);
+		reader.Close();
 		XmlNodeList nodeList = xmlDoc.SelectSingleNode("objects").ChildNodes;
 
         foreach (XmlElement xn1 in nodeList)
@@ -103,10 +105,11 @@ public class XmlManager : MonoBehaviour {
             foreach (XmlElement xn2 in xn1.ChildNodes)
             {
                 string _tempString = xn2.InnerText;
-                // Text with no comma throws on index 1, parts after the second are ignored, and
-                // float.Parse follows the current culture.
+                // Text with no comma throws on index 1, and parts after the second are ignored.
+                // Numbers are read with a point as the decimal separator, whatever the culture, as
+                // updateXMLOwn writes them.
                 string[] _temp1 = _tempString.Split(',');
-                Vector3 _tempVector = new Vector3(float.Parse(_temp1[0]), float.Parse(_temp1[1]), 0f);
+                Vector3 _tempVector = new Vector3(float.Parse(_temp1[0], CultureInfo.InvariantCulture), float.Parse(_temp1[1], CultureInfo.InvariantCulture), 0f);
                 _tempVector3.Add(_tempVector);
             }
             // Appends to a static list, so loading again adds every list a second time. A child
@@ -157,12 +160,12 @@ public class XmlManager : MonoBehaviour {
     }
     /// <summary>
     /// Appends one &lt;dict Type="string"&gt; holding one "x,y" &lt;string&gt; per point, the
-    /// format LoadXmlOwn reads. z is dropped, so (1.5, 2, 0) is written as "1.5,2". Nothing happens
-    /// if the file is missing.
+    /// format LoadXmlOwn reads, in the file it reads (GetFilepath). z is dropped, so (1.5, 2, 0) is
+    /// written as "1.5,2" in any culture. Nothing happens if the file is missing.
     /// </summary>
     public void updateXMLOwn(List<Vector3> _pointVector3s)
     {
-        string path = Application.dataPath + "/Resources/Data/testData.xml";
+        string path = new System.Uri(GetFilepath("testData")).LocalPath;
         if (File.Exists(path))
         {
             XmlDocument xmlDoc = new XmlDocument();
@@ -176,7 +179,7 @@ public class XmlManager : MonoBehaviour {
             {
                 Vector3 _temp = _pointVector3s[i];
                 XmlElement _xmlElement = xmlDoc.CreateElement("string");
-                string _tempstring = _temp.x + "," + _temp.y;
+                string _tempstring = _temp.x.ToString(CultureInfo.InvariantCulture) + "," + _temp.y.ToString(CultureInfo.InvariantCulture);
                 _xmlElement.InnerText = _tempstring;
                 ownXmlElement.AppendChild(_xmlElement);
                 // Appending an element that is already present moves it, so only one dict is added

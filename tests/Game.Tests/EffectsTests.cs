@@ -70,14 +70,34 @@ namespace Game.Tests
             Assert.Equal(0, (int)lights.LightNumberControl);
         }
 
+        /// <summary>A session whose data folder (Application.dataPath) is a copy of the program's, set before its first frame.</summary>
+        static GameSession WithDataCopy(string data)
+        {
+            var game = new GameSession();
+            game.Type("UnityEngine.Application").GetField("dataPath").SetValue(null, data);
+            return game;
+        }
+
         [Fact]
         public void TheSaveFlagAppendsTheRecordedPathToTheDataFile()
         {
-            string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Data", "testData.xml");
-            string before = File.ReadAllText(file);
+            // A copy of the data folder, so that sessions of other tests go on reading the program's own point file.
+            string data = GameSession.NewSaveDir();
+            foreach (string f in Directory.GetFiles(AppContext.BaseDirectory, "*", SearchOption.AllDirectories))
+            {
+                string rel = Path.GetRelativePath(AppContext.BaseDirectory, f);
+                if (rel != "testData.xml" && !rel.StartsWith("Resources")) continue;
+                Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, rel)));
+                File.Copy(f, Path.Combine(data, rel));
+            }
+            string file = Path.Combine(data, "testData.xml");
+            // A culture with a decimal comma: the file keeps its points readable.
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            Assert.Equal(",", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             try
             {
-                var game = new GameSession();
+                var game = WithDataCopy(data);
                 dynamic lights = game.Component("LayerGameObject", "RandonLight");
                 game.Do("wait 0.1");
                 foreach (float x in new[] { 1.5f, -2f })
@@ -90,8 +110,18 @@ namespace Game.Tests
                 game.Do("wait 0.05");
                 Assert.EndsWith("<dict Type=\"string\"><string>1.5,3</string><string>-2,3</string></dict></objects>",
                     File.ReadAllText(file).Replace("\r", "").Replace("\n", "").Replace("  ", ""));
+
+                // The next start loads the saved path after the four given ones.
+                game = WithDataCopy(data);
+                game.Do("wait 0.1");
+                dynamic paths = game.Static("RandonLight", "_RandomVectorList");
+                Assert.Equal(5, paths.Count);
+                Assert.Equal(-5f, (float)paths[0][0].y);
+                Assert.Equal(1.5f, (float)paths[4][0].x);
+                Assert.Equal(3f, (float)paths[4][0].y);
+                Assert.Equal(-2f, (float)paths[4][1].x);
             }
-            finally { File.WriteAllText(file, before); }
+            finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
@@ -106,8 +136,18 @@ namespace Game.Tests
             Assert.InRange(frame, 3, 6);                                                    // a frame every other frame
 
             // The rest of the six marks, a dark tap and the tap that resumes: the tutorial ends on the start screen.
-            shown = game.Do("wait 0.07\n" + TeachTap + string.Concat(Enumerable.Repeat("wait 0.17\n" + TeachTap, 4))
-                + "wait 0.77\n" + TeachTap + "wait 0.3\n" + TeachTap + "wait 3\nscreen");
+            game.Do("wait 0.07\n" + TeachTap + string.Concat(Enumerable.Repeat("wait 0.17\n" + TeachTap, 4)) + "wait 0.77\n" + TeachTap);
+            // The dark tap shakes the pointer; a second shake meanwhile lasts its own time and ends where the first began.
+            dynamic shake = game.Component("UICanvasNew/TeachCanvas/blockPointer", "TeachPlayerShake");
+            object rest = GameSession.Field(shake, "beginPoint");
+            game.Do("wait 0.1");
+            shake.RunOnceShakeAction(0.2f, 5f, 5f);
+            game.Do("wait 0.15");
+            Assert.True((bool)GameSession.Field(shake, "isShake"));
+            game.Do("wait 0.1");
+            Assert.False((bool)GameSession.Field(shake, "isShake"));
+            Assert.Equal(rest, (object)shake.transform.localPosition);
+            shown = game.Do(TeachTap + "wait 3\nscreen");
             Assert.DoesNotContain("ClickEffect(Clone)", shown);                            // 30 frames, then gone
             Assert.Contains("DJandPingPu/NoteLeft_1", shown);
             dynamic pingPu = game.Component("DJandPingPu", "PingPuControl");
@@ -165,6 +205,17 @@ namespace Game.Tests
             game.Do("wait 0.2");
             Assert.Equal(0f, (float)shake.transform.localPosition.x);
             Assert.True(pointer.moveBegin);
+
+            // A second shake while one runs lasts its own time and ends where the first began.
+            shake.RunOnceShakeAction(0.2f, 5f, 5f);
+            game.Do("wait 0.1");
+            shake.RunOnceShakeAction(0.2f, 5f, 5f);
+            game.Do("wait 0.15");
+            Assert.True((bool)GameSession.Field(shake, "isShake"));
+            game.Do("wait 0.1");
+            Assert.False((bool)GameSession.Field(shake, "isShake"));
+            Assert.Equal(0f, (float)shake.transform.localPosition.x);
+            Assert.Equal(0f, (float)shake.transform.localPosition.y);
         }
 
         [Fact]
@@ -185,6 +236,11 @@ namespace Game.Tests
             Assert.Equal(0f, (float)move.localPosition.x, 1);                                  // TestMove: over 5 s
             Assert.Equal(200f, (float)move.localPosition.y, 1);
             Assert.Equal(1f, (float)game.Component("Canvas/audioTest", "UnityEngine.UI.Image").color.g);  // audioTest: silent spectrum
+
+            // A new hue for a black Image: black has no saturation, so it stays black.
+            bg.color = (dynamic)Activator.CreateInstance(game.Type("UnityEngine.Color"), 0f, 0f, 0f);
+            game.Do("click Canvas/ChangeColor\nwait 2.2");
+            Assert.Equal(Activator.CreateInstance(game.Type("UnityEngine.Color"), 0f, 0f, 0f), (object)bg.color);
             Assert.DoesNotContain("Exception", game.Output);
         }
     }

@@ -217,6 +217,19 @@ namespace Game.Tests
                 combo += (i == 2 ? 0 : lines[i].marks) + bonus[i];   // line 2: each double tap adds 1 and takes 1 back
                 Assert.Equal(combo, lines[i].combo);
             }
+
+            // A combo of 1000 or more, then a break and a small combo, or a reset: the thousands digit goes too.
+            dynamic config = Config(game);
+            config.addCombo(1000);
+            Assert.Matches(@"ShakeCanvas/qian  \[(perfect_)?number_1\]", Screen(game));
+            config.resetCombo();
+            config.addCombo(2);
+            shown = Screen(game);
+            Assert.Matches(@"ShakeCanvas/ge  \[(perfect_)?number_2\]", shown);
+            Assert.DoesNotContain("ShakeCanvas/qian", shown);
+            config.addCombo(1000);
+            config.resetAllData();
+            Assert.DoesNotContain("ShakeCanvas/qian", Screen(game));
         }
 
         [Fact]

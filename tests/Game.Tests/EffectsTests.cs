@@ -241,6 +241,7 @@ namespace Game.Tests
             bg.color = (dynamic)Activator.CreateInstance(game.Type("UnityEngine.Color"), 0f, 0f, 0f);
             game.Do("click Canvas/ChangeColor\nwait 2.2");
             Assert.Equal(Activator.CreateInstance(game.Type("UnityEngine.Color"), 0f, 0f, 0f), (object)bg.color);
+            Assert.Contains("music: music/Album_1/Song_1 playing", game.Do("screen"));
             Assert.DoesNotContain("Exception", game.Output);
         }
     }

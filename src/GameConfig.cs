@@ -299,7 +299,7 @@ public class GameConfig : MonoBehaviour
         oneLevel3.ComboRadio = 0.5f;
 
         EndlessLevel oneLevel4 = new EndlessLevel();
-        oneLevel4.levelNo = 3;
+        oneLevel4.levelNo = 5;
         oneLevel4.ShallowMin = 10;
         oneLevel4.ShallowRange = new Vector2(50, 60);
         oneLevel4.ShallowMax = 20;

@@ -257,9 +257,9 @@ public class GameOverEvent : MonoBehaviour
         }
 
 
-        // The loop stops at index 1, so the mission in slot 0 is never checked or paid here; an
-        // empty or one-item list skips the loop entirely.
-        for (int i = MissionManager._CurMissionDatas.Count - 1; i > 0; i--)
+        // Every slot, slot 0 included, is checked from the last one down; an empty list skips the
+        // loop.
+        for (int i = MissionManager._CurMissionDatas.Count - 1; i >= 0; i--)
         {
 
             MissionData _data = MissionManager._CurMissionDatas[i];
@@ -491,6 +491,7 @@ public class GameOverEvent : MonoBehaviour
             tween.Append(LevelUp.GetComponent<Image>().DOFade(0.3f, 2));
             tween.Append(LevelUp.GetComponent<Image>().DOFade(1, 2));
             tween.SetLoops(-1);
+            tween.SetTarget(LevelUp.transform);
 
             LevelUpText.gameObject.SetActive(true);
         }

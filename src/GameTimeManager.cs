@@ -306,8 +306,8 @@ public class GameTimeManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses only the minutes part, so a gap of 1 hour 2 minutes reads as 2 minutes and returns
-    /// false.
+    /// True once the two times are at least 5 minutes apart in either direction; the whole gap
+    /// counts, so 1 hour 2 minutes is ready too.
     /// </summary>
     static bool TimeCompleteFrom5Min(DateTime DateTime1, DateTime DateTime2)
     {
@@ -322,7 +322,7 @@ public class GameTimeManager : MonoBehaviour
         {
             return true;
         }
-        if (ts.Minutes >= 5)
+        if (ts.TotalMinutes >= 5)
         {
             return true;
         };

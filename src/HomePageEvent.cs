@@ -66,8 +66,8 @@ public class HomePageEvent : MonoBehaviour
 	/// </summary>
 	public void goRank()
 	{
-		// On mobile the file lands in persistentDataPath after the frame renders; goShare attaches
-		// that file, so it exists only once this button has been pressed.
+		// On mobile the file lands in persistentDataPath after the frame renders; goShare takes its
+		// own before attaching that file.
 		ScreenCapture.CaptureScreenshot("Screenshot.png");
 		// Native iOS function linked into the player build; it does not resolve in the editor.
 		openGameCenter();
@@ -79,6 +79,7 @@ public class HomePageEvent : MonoBehaviour
 	/// </summary>
 	public void goShare()
 	{
+		ScreenCapture.CaptureScreenshot("Screenshot.png");
 
 		#region 高级分享
 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using System.ComponentModel.Design;
+using System.Globalization;
 public class LoadCSV : MonoBehaviour
 {
     public Array Array;
@@ -286,14 +287,14 @@ public class LoadCSV : MonoBehaviour
                 {
                     for (int j = 0; j < temparr.Length; j++)
                     {
-                        ld.ShallowSpeed = float.Parse(temparr[j]);
+                        ld.ShallowSpeed = float.Parse(temparr[j], CultureInfo.InvariantCulture);
                     }
                 }
 				else if (Titles[i] == "DeepSpeed")
 				{
 					for (int j = 0; j < temparr.Length; j++)
 					{
-						ld.DeepSpeed = float.Parse(temparr[j]);
+						ld.DeepSpeed = float.Parse(temparr[j], CultureInfo.InvariantCulture);
 					}
 				}
 
@@ -303,21 +304,21 @@ public class LoadCSV : MonoBehaviour
 					ld.DeepRangeWidth = new float[temparr.Length];
 					for (int j = 0; j < temparr.Length; j++)
 					{
-						ld.DeepRangeWidth[j] = float.Parse(temparr[j]);
+						ld.DeepRangeWidth[j] = float.Parse(temparr[j], CultureInfo.InvariantCulture);
 					}
 				}
 				else if (Titles[i] == "DeepAllWidth")
 				{
 					for (int j = 0; j < temparr.Length; j++)
 					{
-						ld.DeepAllWidth = float.Parse(temparr[j]);
+						ld.DeepAllWidth = float.Parse(temparr[j], CultureInfo.InvariantCulture);
 					}
 				}
 				else if (Titles[i] == "DeepMinWidth")
 				{
 					for (int j = 0; j < temparr.Length; j++)
 					{
-						ld. DeepMinWidth= float.Parse(temparr[j]);
+						ld. DeepMinWidth= float.Parse(temparr[j], CultureInfo.InvariantCulture);
 					}
 				}
 				else if (Titles[i] == "ShallowRangeWidth")
@@ -325,7 +326,7 @@ public class LoadCSV : MonoBehaviour
 					ld.ShallowRangeWidth = new float[temparr.Length];
 					for (int j = 0; j < temparr.Length; j++)
 					{
-						ld.ShallowRangeWidth[j] = float.Parse(temparr[j]);
+						ld.ShallowRangeWidth[j] = float.Parse(temparr[j], CultureInfo.InvariantCulture);
 					}
 				}
 				else if (Titles[i] == "ShallowAllWidth")
@@ -333,21 +334,21 @@ public class LoadCSV : MonoBehaviour
 					ld.ShallowAllWidth = new float[temparr.Length];
 					for (int j = 0; j < temparr.Length; j++)
 					{
-						ld.ShallowAllWidth[j] = float.Parse(temparr[j]);
+						ld.ShallowAllWidth[j] = float.Parse(temparr[j], CultureInfo.InvariantCulture);
 					}
 				}
 				else if (Titles[i] == "ShallowMinWidth")
 				{
 					for (int j = 0; j < temparr.Length; j++)
 					{
-						ld.ShallowMinWidth = float.Parse(temparr[j]);
+						ld.ShallowMinWidth = float.Parse(temparr[j], CultureInfo.InvariantCulture);
 					}
 				}
 				else if (Titles[i] == "sdShowBegan")
 				{
 					for (int j = 0; j < temparr.Length; j++)
 					{
-						ld.sdShowBegan = float.Parse(temparr[j]);
+						ld.sdShowBegan = float.Parse(temparr[j], CultureInfo.InvariantCulture);
 					}
 				}
 				sb.Append(sl);
@@ -606,7 +607,7 @@ public class LoadCSV : MonoBehaviour
 				{
 					for (int j = 0; j < temparr.Length; j++)
 					{
-						ld.AwardNumber = float.Parse(temparr[j]);
+						ld.AwardNumber = float.Parse(temparr[j], CultureInfo.InvariantCulture);
                     }
 				}
 			

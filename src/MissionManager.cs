@@ -221,11 +221,16 @@ public class MissionManager : MonoBehaviour
             if (key != -1)//有数据
             {
                 // Keys are decoded as type * 1000 + row, both 1-based: 3007 gives type 3 and row
-                // 3007 % 3000 = 7, so _MissionDatas[2][6]. A key below 1000 gives dataType 0, and
-                // the modulo then divides by zero, so keys read here must be at least 1000.
+                // 3007 % 3000 = 7, so _MissionDatas[2][6]. A key below 1000 is a plain 0-based row
+                // index, as the other methods store it, of the slot's own table (types 2, 1 and 4 for
+                // slots 0, 1 and 2), and is put in that form first.
+                if (key < 1000)
+                {
+                    key += new int[] { 2, 1, 4 }[i] * 1000 + 1;
+                }
                 int dataType = key / 1000;
                 int dataId = key % (dataType * 1000);
-                _CurMissionDatas.Add(_MissionDatas[dataType - 1][dataId - 1]);
+                _CurMissionDatas[i] = _MissionDatas[dataType - 1][dataId - 1];
             }
         }
     }
@@ -423,7 +428,7 @@ public class MissionManager : MonoBehaviour
         {
             if (_TargeDatas[i].needClubLevel <= clubLevel)
             {
-                celigi = i;
+                celigi = i + 1;
             }
             else
             {
@@ -432,9 +437,9 @@ public class MissionManager : MonoBehaviour
             }
         }
         int rkey = UnityEngine.Random.Range(0, celigi);
-        // The retry only stops once an index other than key comes up. The range must hold at least
-        // one other value, or this loop never exits.
-        while (rkey == key)
+        // The retry only stops once an index other than key comes up; with a single row to draw
+        // from, that row is kept.
+        while (rkey == key && celigi > 1)
         {
             rkey = UnityEngine.Random.Range(0, celigi);
         }
@@ -527,7 +532,7 @@ public class MissionManager : MonoBehaviour
                 {
                     case 0:
                         string realCunKey1 = "LastMissionKey_" + (i + 1);
-                        int missionType1 = 1;
+                        int missionType1 = 2;
                         string realkey1 = "MissionID_" + missionType1 + "_key";
                         int _key1 = PlayerPrefs.GetInt(realkey1, 0);
                         MissionData _cdata1 = _MissionDatas[missionType1 - 1][_key1];
@@ -564,7 +569,7 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     public static void CreateNewMission()
     {
-        for (int i = 0; i < 2; i++)
+        for (int i = 0; i < 3; i++)
         {
             switch (i)
             {
@@ -703,7 +708,7 @@ public class MissionManager : MonoBehaviour
         {
             // Mission IDs carry their type in the thousands, so ID / 1000 matches a candidate key.
             // At most one candidate is removed for each current mission.
-            for (int j = randomlist.Count - 1; j > 0; j--)
+            for (int j = randomlist.Count - 1; j >= 0; j--)
             {
                 if (_CurMissionDatas[i].ID / 1000 == randomlist[j].key)
                 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using Xunit;
 
 namespace Game.Tests
@@ -13,6 +14,23 @@ namespace Game.Tests
             Assert.Equal(2, rows.Count);
             Assert.Equal(new[] { "Line", "Line", "Level", "Level" }, rows[0]);
             Assert.Equal("30,40", rows[1][2]);
+        }
+
+        [Fact]
+        public void LevelTableReadsDecimalPointsUnderADecimalCommaCulture()
+        {
+            var game = new GameSession();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                object grid = game.Invoke("LoadCSV", "getDirectory", game.Invoke("LoadCSV", "readcsv", "Level,ShallowSpeed\n9,2.5\n"));
+                game.Invoke("LoadCSV", "QueueMissionReadAndSave", grid);
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
+            var levels = (System.Collections.IList)game.Static("GameConfig", "_LevelDatas");
+            Assert.Equal(9, GameSession.Field(levels[levels.Count - 1], "curLevel"));
+            Assert.Equal(2.5f, GameSession.Field(levels[levels.Count - 1], "ShallowSpeed"));
         }
 
         [Fact]

@@ -101,6 +101,8 @@ namespace Game.Tests
         public void GameOverPaysTheRoundAndItsButtonsWork()
         {
             var game = Run();
+            var missions = (System.Collections.IList)game.Static("MissionManager", "_CurMissionDatas");
+            missions[0] = ((System.Collections.IList)((System.Collections.IList)game.Static("MissionManager", "_MissionDatas"))[3])[0];   // slot 0: 30 combo
             Play(game, 80);
             string shown = game.Do("wait 10\nclick SceneObject/RebornCanvas/Back\nscreen");
             int combo = (int)game.Invoke("UserData", "getMaxCombo", 1);
@@ -108,7 +110,10 @@ namespace Game.Tests
             Assert.Contains("LishiMaxConboText/Rank_1  \"" + combo + "\"\n" + "SceneObject/GameOverCanvas/LishiMaxConboText/Rank_1/new", shown);
             Assert.Contains("NewRecordCanvas/NewRecord", shown);
             Assert.Contains("ComboMissionReach", shown);                      // combo mission (50 combo, 80 gold) paid, slot emptied
-            Assert.Equal("_NONE_", GameSession.Field(((System.Collections.IList)game.Static("MissionManager", "_CurMissionDatas"))[2], "_MissionType").ToString());
+            Assert.Equal("_NONE_", GameSession.Field(missions[2], "_MissionType").ToString());
+            Assert.Equal("_NONE_", GameSession.Field(missions[0], "_MissionType").ToString());   // slot 0's mission paid too
+            Assert.Equal(-1, game.Invoke("UnityEngine.PlayerPrefs", "GetInt", "LastMissionKey_1", 0));
+            Assert.Equal(2, game.Invoke("UnityEngine.PlayerPrefs", "GetInt", "MissionID_4_key", 0));
             Assert.Contains("completeSongName  [SongName_1_2_2]", shown);     // the new song 102, heard to its end, unlocked
             Assert.Equal(1, game.Invoke("UnityEngine.PlayerPrefs", "GetInt", "isUnlock_102", 0));
             Assert.Equal(1, game.Invoke("UserData", "getEachAlbumSongClockIndex", 1));

@@ -94,6 +94,7 @@ namespace Game.Tests
             // The native stand-in prints straight to stdout (not captured here); a failed call would throw.
             Assert.Contains("(ScreenCapture) screenshot asked for: Screenshot.png", game.Do("click UICanvasNew/StartLayer/RankButton"));
             shown = game.Do("click UICanvasNew/StartLayer/ShareButton");
+            Assert.Contains("(ScreenCapture) screenshot asked for: Screenshot.png", shown);   // its own, not only the rank button's
             Assert.Contains("(Share) to QQ,QZONE,SINA,WEIXIN,WEIXIN_CIRCLE,TWITTER,FACEBOOK: text \"DjFybe\"", shown);
             Assert.Contains("share success", shown);
             Assert.Contains("ChooseCanvas/StartButton", game.Do("click UICanvasNew/StartLayer/StartButton\nwait 1\nscreen"));

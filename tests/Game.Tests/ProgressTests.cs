@@ -152,6 +152,34 @@ namespace Game.Tests
             Assert.Contains(text + "  \"单局连击达到", game.Do("wait 1.1\nscreen"));   // a new combo mission
             Assert.Equal(0, game.Invoke("UserData", "getIsMissionBegin"));
             Assert.NotEqual(-1, game.Invoke("UnityEngine.PlayerPrefs", "GetInt", "LastMissionKey_3", -1));
+
+            DateTime now = DateTime.Now;   // the ad award's 5-minute wait counts the whole gap too
+            Assert.True((bool)game.Invoke("GameTimeManager", "TimeCompleteFrom5Min", now, now.AddHours(-1).AddMinutes(-2)));
+            Assert.False((bool)game.Invoke("GameTimeManager", "TimeCompleteFrom5Min", now, now.AddMinutes(-4)));
+        }
+
+        [Fact]
+        public void MissionsComeBackAndRefillFromEachSlotsTable()
+        {
+            var game = Started();
+            game.Do("wait 1");
+            var missions = (System.Collections.IList)game.Static("MissionManager", "_CurMissionDatas");
+            var tables = (System.Collections.IList)game.Static("MissionManager", "_MissionDatas");
+            Func<int, int> id = i => (int)GameSession.Field(missions[i], "ID");
+            for (int i = 0; i < 3; i++) missions[i] = Activator.CreateInstance(game.Type("MissionData"));
+            game.Invoke("MissionManager", "checkTheMissionLastToContinue");   // the saved keys are row indices: 0, 0, 1
+            Assert.Equal(new[] { 2001, 1001, 4002 }, new[] { id(0), id(1), id(2) });
+
+            missions[0] = Activator.CreateInstance(game.Type("MissionData"));
+            game.Invoke("MissionManager", "NewRandomMission");                 // the emptied club slot gets the club's mission
+            Assert.Equal(2001, id(0));
+
+            // The goal table has one row: a draw whose last key was that row keeps it.
+            object kept = null;
+            var draw = new System.Threading.Thread(() => kept = game.Invoke("MissionManager", "randomKey", tables[2], 0)) { IsBackground = true };
+            draw.Start();
+            Assert.True(draw.Join(5000));
+            Assert.Equal(0, kept);
         }
 
         [Fact]

@@ -327,14 +327,15 @@ public class MusicManager : MonoBehaviour
                 {
                     ownSource.volume = FadeCurTime / durationFade;
                 }
+                return;
             }
             // isPauseMusic starts true, so a stopped track is left alone until it is cleared.
             if(isPauseMusic)
             {
                 return;
             }
-            // Reached only once the track has stopped and music is not paused: a boss round ends
-            // when its song ends, any other mode moves on to another song.
+            // Reached only once the track has stopped, no fade-in is running and music is not
+            // paused: a boss round ends when its song ends, any other mode moves on to another song.
             if(gameConfig.CurGameRandomType.Type == ClickGameType._Boss_)
             {
                 GameObject.Find("blockPointer").GetComponent<PlayerMove>().JoinTheBossGameOver(true);

@@ -181,6 +181,25 @@ namespace Game.Tests
             Assert.Equal("Song_1", Music(game).clip.name);
         }
 
+        [Fact]
+        public void AFadeInStartedWhileNothingPlaysKeepsTheChosenSong()
+        {
+            string save = GameSession.NewSaveDir();
+            var first = new GameSession(save);
+            first.Do("wait 12");
+            first.Invoke("UnityEngine.PlayerPrefs", "SetInt", "isUnlock_102", 1);   // a second song, so a random pick would differ
+            first.Invoke("UnityEngine.PlayerPrefs", "Save");
+            var game = new GameSession(save);
+            game.Do("wait 12\nclick UICanvasNew/StartLayer/StartButton\nwait 1.5\nclick UICanvasNew/ChooseCanvas/StopMusicButton\nclick UICanvasNew/ChooseCanvas/PlayMusicButton");
+            Music(game).Stop();   // music not paused and the track over
+            game.Component("MusicManager", "MusicManager").FadeOutFadeInForMusic(101);
+            game.Do("wait 0.25");
+            dynamic music = Music(game);
+            Assert.Equal("Song_1", music.clip.name);
+            Assert.True(music.isPlaying && music.loop);
+            Assert.Equal(101, game.Component("MusicManager", "MusicManager").curSongID);
+        }
+
         // ---- the rules the run rests on ----
 
         [Fact]

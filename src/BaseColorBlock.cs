@@ -47,19 +47,21 @@ public class BaseColorBlock : MonoBehaviour
     {
 
         // The rating text rises 80 units, fades and grows to 1.2 over 0.3 seconds, then is
-        // destroyed when the scale tween completes.
+        // destroyed when the scale tween completes; the tween keeps its own text, since a newer
+        // perfect replaces PerfectGameObject.
         PerfectGameObject = Instantiate(PerfectPreFabs, new Vector3(0, 0, 0), Quaternion.identity);
         PerfectGameObject.transform.SetParent(this.gameObject.transform);
         PerfectGameObject.transform.localPosition = new Vector3(0, 0, 0);
         PerfectGameObject.transform.localScale = new Vector3(1, 1, 1);
         //使用DoTween修改
+        GameObject perfectText = PerfectGameObject;
         Sequence mySequence = DOTween.Sequence();
         mySequence.Append(PerfectGameObject.GetComponent<Text>().DOFade(0, 0.3f).SetEase(Ease.Linear));
         // Insert at 0 runs the move and scale alongside the fade instead of after it.
         mySequence.Insert(0f, PerfectGameObject.transform.DOLocalMoveY(80, 0.3f).SetEase(Ease.Linear));
         mySequence.Insert(0f, PerfectGameObject.transform.DOScale(new Vector3(1.2f, 1.2f, 1), 0.3f).SetEase(Ease.Linear).OnComplete(() =>
         {
-            GameObject.DestroyImmediate(PerfectGameObject.gameObject);
+            GameObject.DestroyImmediate(perfectText.gameObject);
         }));
 
 

@@ -236,6 +236,14 @@ namespace Game.Tests
                 combo += (i == 2 ? 0 : lines[i].marks) + bonus[i];   // line 2: each double tap adds 1 and takes 1 back
                 Assert.Equal(combo, lines[i].combo);
             }
+
+            // Two perfects on a row within the rating text's 0.3 s: each text goes when its own tween ends.
+            dynamic row = Row(game, 1);
+            row.createPerfectGameObject();
+            game.Do("wait 0.1");
+            row.createPerfectGameObject();
+            game.Do("wait 0.5");
+            Assert.Null((object)row.transform.Find("Perfect(Clone)"));
         }
 
         [Fact]

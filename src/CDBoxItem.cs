@@ -27,7 +27,7 @@ public class CDBoxItem : MonoBehaviour
         ChildImage.SetNativeSize();
 
         OwnImage.sprite = UISpriteAltas.LoadChooseSongSprite("CD_1");
-        ChildImage.SetNativeSize();
+        OwnImage.SetNativeSize();
         square.gameObject.SetActive(false);
     }
 
@@ -43,7 +43,7 @@ public class CDBoxItem : MonoBehaviour
         ChildImage.SetNativeSize();
 
         OwnImage.sprite = UISpriteAltas.LoadChooseSongSprite("CD_2");
-        ChildImage.SetNativeSize();
+        OwnImage.SetNativeSize();
         square.gameObject.SetActive(true);
     }
 

@@ -60,6 +60,12 @@ public class ControlEffectAlpha : MonoBehaviour
                 NumberCanvasGroup.GetComponent<ShowTextFromTexture>().number = number;
                 NumberCanvasGroup.GetComponent<ShowTextFromTexture>().istest = true;
             }
+            else if (AddCanvasGroup != null)
+            {
+                // A number below 2 hides what an earlier, still fading number left showing.
+                AddCanvasGroup.alpha = 0;
+                NumberCanvasGroup.alpha = 0;
+            }
         }
     }
 

@@ -21,8 +21,8 @@ public class LoadingLayerEvent : MonoBehaviour {
     {
         for (int i = 0; i < StartBox.Length; i++)
         {
-            // Passing i+1 makes neighbouring boxes start in opposite scale phases.
-            RunScaleAction(StartBox[i].gameObject, i+1);
+            // Passing i%2+1 makes neighbouring boxes start in opposite scale phases.
+            RunScaleAction(StartBox[i].gameObject, i%2+1);
         }
 
         StartButton.onClick.AddListener(() => {

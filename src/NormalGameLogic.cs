@@ -92,7 +92,7 @@ public class NormalGameLogic : MonoBehaviour {
             newnewnewRGB_To_HSV(acColorImage.color.r * 255, acColorImage.color.g * 255, acColorImage.color.b * 255);
             H = Hue + i * 5f;
             // One subtraction keeps H in range only while Hue + 5 * i stays below 720.
-            if (H > 360)
+            if (H >= 360)
             {
                 H = H - 360;
             }

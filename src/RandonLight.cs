@@ -69,7 +69,7 @@ public class RandonLight : MonoBehaviour {
 		}
 		if(isMove)
 		{
-			for (int i=0;i<3;i++)
+			for (int i=0;i<3 && LightNumberControl<MaxNumber;i++)
 			{
 				// The same path can be picked more than once across the three spawns.
 				int rand=Random.Range(0,_RandomVectorList.Count);//随机动画线
@@ -95,7 +95,8 @@ public class RandonLight : MonoBehaviour {
 			}
 			//转换到canvas游戏世界坐标
 			Vector3 tempSec=getThePointFromGird(pos);
-			randomTwoLightRandomDistance(tempSec);
+			if(LightNumberControl+2<=MaxNumber)
+				randomTwoLightRandomDistance(tempSec);
 		}
 	}
 	/// <summary>

@@ -78,6 +78,17 @@ namespace Game.Tests
             return game;
         }
 
+        /// <summary>A second shake while one runs: it lasts its own 0.2 s and ends on the first one's rest point.</summary>
+        static void SecondShakeEndsWhereTheFirstBegan(GameSession game, dynamic shake, object rest)
+        {
+            shake.RunOnceShakeAction(0.2f, 5f, 5f);
+            game.Do("wait 0.15");
+            Assert.True((bool)GameSession.Field(shake, "isShake"));
+            game.Do("wait 0.1");
+            Assert.False((bool)GameSession.Field(shake, "isShake"));
+            Assert.Equal(rest, (object)shake.transform.localPosition);
+        }
+
         [Fact]
         public void TheSaveFlagAppendsTheRecordedPathToTheDataFile()
         {
@@ -141,12 +152,7 @@ namespace Game.Tests
             dynamic shake = game.Component("UICanvasNew/TeachCanvas/blockPointer", "TeachPlayerShake");
             object rest = GameSession.Field(shake, "beginPoint");
             game.Do("wait 0.1");
-            shake.RunOnceShakeAction(0.2f, 5f, 5f);
-            game.Do("wait 0.15");
-            Assert.True((bool)GameSession.Field(shake, "isShake"));
-            game.Do("wait 0.1");
-            Assert.False((bool)GameSession.Field(shake, "isShake"));
-            Assert.Equal(rest, (object)shake.transform.localPosition);
+            SecondShakeEndsWhereTheFirstBegan(game, shake, rest);
             shown = game.Do(TeachTap + "wait 3\nscreen");
             Assert.DoesNotContain("ClickEffect(Clone)", shown);                            // 30 frames, then gone
             Assert.Contains("DJandPingPu/NoteLeft_1", shown);
@@ -207,15 +213,10 @@ namespace Game.Tests
             Assert.True(pointer.moveBegin);
 
             // A second shake while one runs lasts its own time and ends where the first began.
+            object rest = shake.transform.localPosition;
             shake.RunOnceShakeAction(0.2f, 5f, 5f);
             game.Do("wait 0.1");
-            shake.RunOnceShakeAction(0.2f, 5f, 5f);
-            game.Do("wait 0.15");
-            Assert.True((bool)GameSession.Field(shake, "isShake"));
-            game.Do("wait 0.1");
-            Assert.False((bool)GameSession.Field(shake, "isShake"));
-            Assert.Equal(0f, (float)shake.transform.localPosition.x);
-            Assert.Equal(0f, (float)shake.transform.localPosition.y);
+            SecondShakeEndsWhereTheFirstBegan(game, shake, rest);
         }
 
         [Fact]

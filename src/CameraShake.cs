@@ -1,5 +1,4 @@
 using UnityEngine;
-using Arrows;
 using UnityEngine.UI;
 using DG.Tweening;
 //实现抖动效果
@@ -64,12 +63,10 @@ public class CameraShake : MonoBehaviour
     {
         int int_Random = UnityEngine.Random.Range(0, 32767);
         int Int2_Random = UnityEngine.Random.Range(0, 32767);
-        float result;
         // Gives a uniform value in [min, max], e.g. min -0.05 and max 0.05 with a draw of 16383
         // gives about 0.
-        float fac = Int2_Random * 1.0f / 32767f;
-        result = fac * (max - min) + min;
-        return result;
+        float fac = Int2_Random / 32767f;
+        return fac * (max - min) + min;
     }
 
 

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 9: the lights, the effect components, the original test scripts (second scene) and EncryptionManagement.</summary>
+    /// <summary>The lights, the effect components, the original test scripts (second scene) and EncryptionManagement.</summary>
     public class EffectsTests
     {
         const string TeachTap = "click UICanvasNew/TeachCanvas/TouchArea\n";

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 4: launch (splash and press-start screen), tutorial, start screen and options, through the game's start.</summary>
+    /// <summary>Launch (splash and press-start screen), tutorial, start screen and options, through the game's start.</summary>
     public class LaunchTests
     {
         const string Tap = "click UICanvasNew/TeachCanvas/TouchArea\n";

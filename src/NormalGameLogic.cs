@@ -623,7 +623,7 @@ public class NormalGameLogic : MonoBehaviour {
             // int.Parse throws if CompleteNumber is not an integer string.
             int CuSongCId = int.Parse(MissionManager._CurMissionDatas[1].CompleteNumber);
             int realCId = CuSongCId / 100;
-            if ((int)MissionManager._CurMissionDatas[1]._MissionType == 0)
+            if (MissionManager._CurMissionDatas[1]._MissionType == MissionType._NormalMusic_)
             {
                 if (mySelfClubLevel >= realCId && !MissionManager._CurMissionDatas[1].isComplete)
                 {
@@ -2054,7 +2054,7 @@ public class NormalGameLogic : MonoBehaviour {
         int songId = 102;
         for (int i = 0; i < MissionManager._CurMissionDatas.Count; i++)
         {
-            if ((int)MissionManager._CurMissionDatas[i]._MissionType == 0)
+            if (MissionManager._CurMissionDatas[i]._MissionType == MissionType._NormalMusic_)
             {
                 if (MissionManager._CurMissionDatas[i].ID > 1000)
                 {

@@ -2225,7 +2225,7 @@ public class NormalGameLogic : MonoBehaviour {
                 }
 
 
-                float acRatio = (float)ReR / 100;
+                float acRatio = ReR / 100;
                 float tempWdith = acRatio * 750;
                 float oldLen = len3;
                 Vector2 pointPosition = new Vector3(-375 + oldLen + tempWdith * 0.5f, pointY);
@@ -2250,7 +2250,7 @@ public class NormalGameLogic : MonoBehaviour {
             {
                 newShallowData = randWidthForData(newShallowData.allWidth, newShallowData.maxWidth, newShallowData.minWidth);
 
-                float acR = (float)newShallowData.n;
+                float acR = newShallowData.n;
                 if (acR == 0)
                 {
                     if (len3 >= 750)
@@ -2416,7 +2416,7 @@ public class NormalGameLogic : MonoBehaviour {
                 }
 
 
-                float acRatio = (float)ReR / 100;
+                float acRatio = ReR / 100;
                 float tempWdith = acRatio * 750;
                 float oldLen = len3;
                 Vector2 pointPosition = new Vector3(375 - oldLen - tempWdith * 0.5f, pointY);
@@ -2439,7 +2439,7 @@ public class NormalGameLogic : MonoBehaviour {
             {
                 newShallowData = randWidthForData(newShallowData.allWidth, newShallowData.maxWidth, newShallowData.minWidth);
 
-                float acR = (float)newShallowData.n;
+                float acR = newShallowData.n;
                 if (acR == 0)
                 {
                     if (len3 >= 750)
@@ -2595,7 +2595,7 @@ public class NormalGameLogic : MonoBehaviour {
                 }
 
 
-                float acRatio = (float)ReR / 100;
+                float acRatio = ReR / 100;
                 float tempWdith = acRatio * 750;
                 float oldLen = len3;
                 Vector2 pointPosition = new Vector3(-375 + oldLen + tempWdith * 0.5f, pointY);
@@ -2618,7 +2618,7 @@ public class NormalGameLogic : MonoBehaviour {
             {
                 newShallowData = randWidthForData(newShallowData.allWidth, newShallowData.maxWidth, newShallowData.minWidth);
 
-                float acR = (float)newShallowData.n;
+                float acR = newShallowData.n;
                 if (acR == 0)
                 {
                     if (len3 >= 750)
@@ -2778,7 +2778,7 @@ public class NormalGameLogic : MonoBehaviour {
                 }
 
 
-                float acRatio = (float)ReR / 100;
+                float acRatio = ReR / 100;
                 float tempWdith = acRatio * 750;
                 float oldLen = len3;
                 Vector2 pointPosition = new Vector3(-375 + oldLen + tempWdith * 0.5f, pointY);
@@ -2801,7 +2801,7 @@ public class NormalGameLogic : MonoBehaviour {
             {
                 newShallowData = randWidthForData(newShallowData.allWidth, newShallowData.maxWidth, newShallowData.minWidth);
 
-                float acR = (float)newShallowData.n;
+                float acR = newShallowData.n;
                 if (acR == 0)
                 {
                     if (len3 >= 750)

@@ -1759,18 +1759,18 @@ public class NormalGameLogic : MonoBehaviour {
     {
         float x1 = AF1.transform.localPosition.x;  //得到第一个方块的坐标
         float x2 = AF2.transform.localPosition.x;  //得到第二个方块的坐标
-        int flag = 0;
+        int order = 0;
 
         if (x1 > x2)
         {
-            flag = -1;
+            order = -1;
         }
         else if (x1 < x2)
         {
-            flag = 1;
+            order = 1;
         }
 
-        return flag;
+        return order;
     }
 
     //上面函数是降序
@@ -1778,18 +1778,18 @@ public class NormalGameLogic : MonoBehaviour {
     {
         float x1 = AF1.transform.localPosition.x;  //得到第一个方块的坐标
         float x2 = AF2.transform.localPosition.x;  //得到第二个方块的坐标
-        int flag = 0;
+        int order = 0;
 
         if (x1 > x2)
         {
-            flag = -1;
+            order = -1;
         }
         else if (x1 < x2)
         {
-            flag = 1;
+            order = 1;
         }
 
-        return flag;
+        return order;
     }
 
     /// <summary>

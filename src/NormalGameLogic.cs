@@ -152,9 +152,9 @@ public class NormalGameLogic : MonoBehaviour {
         }
         else
         {
-            float temp = H / 60;
-            int index = (int)temp;
-            float fx = temp - index;
+            float sextant = H / 60;
+            int index = (int)sextant;
+            float fx = sextant - index;
             float a = V * (1.0f - S);
             float b = V * (1.0f - S * fx);
             float c = V * (1.0f - S * (1.0f - fx));

@@ -267,14 +267,14 @@ public class NormalGameLogic : MonoBehaviour {
                 {
                     H = H - 360;
                 }
-                Color tempColor = newget_RGB_From_HSV();
+                Color tint = newget_RGB_From_HSV();
 
                 for (int ooi = 0; ooi < acBaseColorBlock1.ShallowColorBlocks.Count; ooi++)
                 {
                     acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<RectTransform>().anchoredPosition = new Vector3(acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.x,
                         acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.y + 262 + 6, 0);
 
-                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tempColor;
+                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tint;
                 }
 
             }
@@ -537,7 +537,7 @@ public class NormalGameLogic : MonoBehaviour {
                 {
                     H = H - 360;
                 }
-                Color tempColor = newget_RGB_From_HSV();
+                Color tint = newget_RGB_From_HSV();
 
                 for (int ooi = 0; ooi < acBaseColorBlock1.ShallowColorBlocks.Count; ooi++)
                 {
@@ -545,7 +545,7 @@ public class NormalGameLogic : MonoBehaviour {
                         acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.x,
                         acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.y + 262 + 6, 0);
 
-                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tempColor;
+                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tint;
                 }
 
             }
@@ -884,7 +884,7 @@ public class NormalGameLogic : MonoBehaviour {
                 {
                     H = H - 360;
                 }
-                Color tempColor = newget_RGB_From_HSV();
+                Color tint = newget_RGB_From_HSV();
 
                 for (int ooi = 0; ooi < acBaseColorBlock1.ShallowColorBlocks.Count; ooi++)
                 {
@@ -892,7 +892,7 @@ public class NormalGameLogic : MonoBehaviour {
                         acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.x,
                         acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.y + 262 + 6, 0);
 
-                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tempColor;
+                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tint;
                 }
 
             }
@@ -1985,9 +1985,9 @@ public class NormalGameLogic : MonoBehaviour {
         if (H > 360) {
             H = H - 360;
         }
-        Color tempColor = newget_RGB_From_HSV();
-        tempColor.a = 0;
-        acObj.GetComponent<Image>().color = tempColor;
+        Color tint = newget_RGB_From_HSV();
+        tint.a = 0;
+        acObj.GetComponent<Image>().color = tint;
         return acObj.GetComponent<ShallowColorBlock>();
     }
 
@@ -2017,11 +2017,11 @@ public class NormalGameLogic : MonoBehaviour {
         {
             H = H - 360;
         }
-        Color tempColor = newget_RGB_From_HSV();
+        Color tint = newget_RGB_From_HSV();
         // The tint is stored with alpha 0, so the block does not cover the row until a shift gives
         // it a row colour.
-        tempColor.a = 0;
-        acObj.GetComponent<Image>().color = tempColor;
+        tint.a = 0;
+        acObj.GetComponent<Image>().color = tint;
         acObj.GetComponent<Image>().raycastTarget = false;
         return acObj.GetComponent<ShallowColorBlock>();
     }

@@ -85,8 +85,8 @@ public class Test : MonoBehaviour {
             {
                 UpdateTime = 0;
                 isUpdate = false;
-                Color tempcolor = new Color(targetR / 255f, targetG / 255f, targetB / 255f);
-                ownImage.color = tempcolor;
+                Color targetColor = new Color(targetR / 255f, targetG / 255f, targetB / 255f);
+                ownImage.color = targetColor;
             }
             else
             {
@@ -102,9 +102,9 @@ public class Test : MonoBehaviour {
         var _newr = Mathf.Lerp(startR, targetR, UpdateTime);
         var _newg = Mathf.Lerp(startG, targetG, UpdateTime);
         var _newb = Mathf.Lerp(startB, targetB, UpdateTime);
-        Color tempcolor = new Color(_newr / 255f, _newg / 255f, _newb / 255f);
-        ownImage.color = tempcolor;
-        Debug.Log(this.name+"   "+tempcolor);
+        Color blendedColor = new Color(_newr / 255f, _newg / 255f, _newb / 255f);
+        ownImage.color = blendedColor;
+        Debug.Log(this.name+"   "+blendedColor);
         yield return new WaitForEndOfFrame();
     }
     /// <summary>
@@ -393,15 +393,15 @@ public class Test : MonoBehaviour {
         // the fade uses.
         newnewnewRGB_To_HSV(ownImage.color.r * 255, ownImage.color.g * 255, ownImage.color.b * 255);
         this.H = Hue;
-        Color tempget = newget_RGB_From_HSV();
-        Color tempcolor = this.ownImage.color;
-        targetR = tempget.r;
-        targetG = tempget.g;
-        targetB = tempget.b;
+        Color targetColor = newget_RGB_From_HSV();
+        Color startColor = this.ownImage.color;
+        targetR = targetColor.r;
+        targetG = targetColor.g;
+        targetB = targetColor.b;
 
-        startR = tempcolor.r * 255;
-        startG = tempcolor.g * 255;
-        startB = tempcolor.b * 255;
+        startR = startColor.r * 255;
+        startG = startColor.g * 255;
+        startB = startColor.b * 255;
         Debug.Log("start" + new Color(startR, startG, startB));
         Debug.Log("target" + new Color(targetR, targetG, targetB));
 

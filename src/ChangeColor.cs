@@ -35,9 +35,9 @@ public class ChangeColor : MonoBehaviour
                                     );
     }
 
-    void ChangeColorButtonEvent(GameObject obj)
+    void ChangeColorButtonEvent(GameObject button)
     {
-        Debug.Log(obj.name);
+        Debug.Log(button.name);
         // FloorToInt keeps the random value a whole number between 0 and 255.
         Saturation = Mathf.FloorToInt(UnityEngine.Random.Range(0, 255));
         isChange = true;

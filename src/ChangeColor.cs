@@ -70,9 +70,9 @@ public class ChangeColor : MonoBehaviour
             R = G = B = V;
         else
         {
-            float tmp = (H /60);
-            int i = (int)tmp;
-            float f = tmp - i;
+            float sextant = (H /60);
+            int i = (int)sextant;
+            float f = sextant - i;
             float x = V * (1 - S);
             float y = V * (1 - S * f);
             float z = V * (1 - S * (1 - f));

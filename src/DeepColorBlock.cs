@@ -73,11 +73,9 @@ public class DeepColorBlock:MonoBehaviour
         // For example, H 200, S 1, V 255 gives i 3, f 1/3, p 0 and q 170, so the colour is (0,
         // 0.67, 1).
         float R = 0, G = 0, B = 0;
-        float temp = 0;
         if (S == 0)
         {
-            temp = V;
-            R = G = B = temp;
+            R = G = B = V;
         }
         else
         {

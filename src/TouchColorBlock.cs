@@ -43,32 +43,32 @@ public class TouchColorBlock : MonoBehaviour {
             isDoubleClick = true;
             GetComponent<Image>().sprite = HuiImage;
         }
-        Vector2 tempsize = this.transform.GetComponent<RectTransform>().sizeDelta;
+        Vector2 oldSize = this.transform.GetComponent<RectTransform>().sizeDelta;
         float leftvalue, rightvalue, _width;
         {
             //if change is right
             if (point.x > this.transform.localPosition.x)
             {
-                leftvalue = this.transform.localPosition.x- tempsize.x/2;
+                leftvalue = this.transform.localPosition.x- oldSize.x/2;
                 
                 rightvalue = point.x+ 12.5f;
-                if(rightvalue>this.transform.localPosition.x+ tempsize.x / 2)
+                if(rightvalue>this.transform.localPosition.x+ oldSize.x / 2)
                 {
                     rightvalue = point.x + 12.5f;
                 }
                 else
                 {
-                    rightvalue = this.transform.localPosition.x + tempsize.x / 2;
+                    rightvalue = this.transform.localPosition.x + oldSize.x / 2;
                 }
                 _width = rightvalue - leftvalue;
             }
             else
             {
-                rightvalue = this.transform.localPosition.x + tempsize.x / 2;
+                rightvalue = this.transform.localPosition.x + oldSize.x / 2;
                 leftvalue = point.x - 12.5f;
-                if (leftvalue> this.transform.localPosition.x -tempsize.x / 2)
+                if (leftvalue> this.transform.localPosition.x -oldSize.x / 2)
                 {
-                    leftvalue = this.transform.localPosition.x - tempsize.x / 2;
+                    leftvalue = this.transform.localPosition.x - oldSize.x / 2;
                 }
                 else
                 {

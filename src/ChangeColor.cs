@@ -35,9 +35,9 @@ public class ChangeColor : MonoBehaviour
                                     );
     }
 
-    void ChangeColorButtonEvent(GameObject obj)
+    void ChangeColorButtonEvent(GameObject button)
     {
-        Debug.Log(obj.name);
+        Debug.Log(button.name);
         // FloorToInt keeps the random value a whole number between 0 and 255.
         Saturation = Mathf.FloorToInt(UnityEngine.Random.Range(0, 255));
         isChange = true;
@@ -70,9 +70,9 @@ public class ChangeColor : MonoBehaviour
             R = G = B = V;
         else
         {
-            float tmp = (H /60);
-            int i = (int)tmp;
-            float f = tmp - i;
+            float sextant = (H /60);
+            int i = (int)sextant;
+            float f = sextant - i;
             float x = V * (1 - S);
             float y = V * (1 - S * f);
             float z = V * (1 - S * (1 - f));

@@ -152,9 +152,9 @@ public class NormalGameLogic : MonoBehaviour {
         }
         else
         {
-            float temp = H / 60;
-            int index = (int)temp;
-            float fx = temp - index;
+            float sextant = H / 60;
+            int index = (int)sextant;
+            float fx = sextant - index;
             float a = V * (1.0f - S);
             float b = V * (1.0f - S * fx);
             float c = V * (1.0f - S * (1.0f - fx));
@@ -267,14 +267,14 @@ public class NormalGameLogic : MonoBehaviour {
                 {
                     H = H - 360;
                 }
-                Color tempColor = newget_RGB_From_HSV();
+                Color tint = newget_RGB_From_HSV();
 
                 for (int ooi = 0; ooi < acBaseColorBlock1.ShallowColorBlocks.Count; ooi++)
                 {
                     acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<RectTransform>().anchoredPosition = new Vector3(acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.x,
                         acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.y + 262 + 6, 0);
 
-                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tempColor;
+                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tint;
                 }
 
             }
@@ -537,7 +537,7 @@ public class NormalGameLogic : MonoBehaviour {
                 {
                     H = H - 360;
                 }
-                Color tempColor = newget_RGB_From_HSV();
+                Color tint = newget_RGB_From_HSV();
 
                 for (int ooi = 0; ooi < acBaseColorBlock1.ShallowColorBlocks.Count; ooi++)
                 {
@@ -545,7 +545,7 @@ public class NormalGameLogic : MonoBehaviour {
                         acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.x,
                         acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.y + 262 + 6, 0);
 
-                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tempColor;
+                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tint;
                 }
 
             }
@@ -623,7 +623,7 @@ public class NormalGameLogic : MonoBehaviour {
             // int.Parse throws if CompleteNumber is not an integer string.
             int CuSongCId = int.Parse(MissionManager._CurMissionDatas[1].CompleteNumber);
             int realCId = CuSongCId / 100;
-            if ((int)MissionManager._CurMissionDatas[1]._MissionType == 0)
+            if (MissionManager._CurMissionDatas[1]._MissionType == MissionType._NormalMusic_)
             {
                 if (mySelfClubLevel >= realCId && !MissionManager._CurMissionDatas[1].isComplete)
                 {
@@ -884,7 +884,7 @@ public class NormalGameLogic : MonoBehaviour {
                 {
                     H = H - 360;
                 }
-                Color tempColor = newget_RGB_From_HSV();
+                Color tint = newget_RGB_From_HSV();
 
                 for (int ooi = 0; ooi < acBaseColorBlock1.ShallowColorBlocks.Count; ooi++)
                 {
@@ -892,7 +892,7 @@ public class NormalGameLogic : MonoBehaviour {
                         acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.x,
                         acBaseColorBlock1.ShallowColorBlocks[ooi].transform.localPosition.y + 262 + 6, 0);
 
-                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tempColor;
+                    acBaseColorBlock1.ShallowColorBlocks[ooi].GetComponent<Image>().color = tint;
                 }
 
             }
@@ -1759,18 +1759,18 @@ public class NormalGameLogic : MonoBehaviour {
     {
         float x1 = AF1.transform.localPosition.x;  //得到第一个方块的坐标
         float x2 = AF2.transform.localPosition.x;  //得到第二个方块的坐标
-        int flag = 0;
+        int order = 0;
 
         if (x1 > x2)
         {
-            flag = -1;
+            order = -1;
         }
         else if (x1 < x2)
         {
-            flag = 1;
+            order = 1;
         }
 
-        return flag;
+        return order;
     }
 
     //上面函数是降序
@@ -1778,18 +1778,18 @@ public class NormalGameLogic : MonoBehaviour {
     {
         float x1 = AF1.transform.localPosition.x;  //得到第一个方块的坐标
         float x2 = AF2.transform.localPosition.x;  //得到第二个方块的坐标
-        int flag = 0;
+        int order = 0;
 
         if (x1 > x2)
         {
-            flag = -1;
+            order = -1;
         }
         else if (x1 < x2)
         {
-            flag = 1;
+            order = 1;
         }
 
-        return flag;
+        return order;
     }
 
     /// <summary>
@@ -1985,9 +1985,9 @@ public class NormalGameLogic : MonoBehaviour {
         if (H > 360) {
             H = H - 360;
         }
-        Color tempColor = newget_RGB_From_HSV();
-        tempColor.a = 0;
-        acObj.GetComponent<Image>().color = tempColor;
+        Color tint = newget_RGB_From_HSV();
+        tint.a = 0;
+        acObj.GetComponent<Image>().color = tint;
         return acObj.GetComponent<ShallowColorBlock>();
     }
 
@@ -2017,11 +2017,11 @@ public class NormalGameLogic : MonoBehaviour {
         {
             H = H - 360;
         }
-        Color tempColor = newget_RGB_From_HSV();
+        Color tint = newget_RGB_From_HSV();
         // The tint is stored with alpha 0, so the block does not cover the row until a shift gives
         // it a row colour.
-        tempColor.a = 0;
-        acObj.GetComponent<Image>().color = tempColor;
+        tint.a = 0;
+        acObj.GetComponent<Image>().color = tint;
         acObj.GetComponent<Image>().raycastTarget = false;
         return acObj.GetComponent<ShallowColorBlock>();
     }
@@ -2054,7 +2054,7 @@ public class NormalGameLogic : MonoBehaviour {
         int songId = 102;
         for (int i = 0; i < MissionManager._CurMissionDatas.Count; i++)
         {
-            if ((int)MissionManager._CurMissionDatas[i]._MissionType == 0)
+            if (MissionManager._CurMissionDatas[i]._MissionType == MissionType._NormalMusic_)
             {
                 if (MissionManager._CurMissionDatas[i].ID > 1000)
                 {
@@ -2225,7 +2225,7 @@ public class NormalGameLogic : MonoBehaviour {
                 }
 
 
-                float acRatio = (float)ReR / 100;
+                float acRatio = ReR / 100;
                 float tempWdith = acRatio * 750;
                 float oldLen = len3;
                 Vector2 pointPosition = new Vector3(-375 + oldLen + tempWdith * 0.5f, pointY);
@@ -2250,7 +2250,7 @@ public class NormalGameLogic : MonoBehaviour {
             {
                 newShallowData = randWidthForData(newShallowData.allWidth, newShallowData.maxWidth, newShallowData.minWidth);
 
-                float acR = (float)newShallowData.n;
+                float acR = newShallowData.n;
                 if (acR == 0)
                 {
                     if (len3 >= 750)
@@ -2416,7 +2416,7 @@ public class NormalGameLogic : MonoBehaviour {
                 }
 
 
-                float acRatio = (float)ReR / 100;
+                float acRatio = ReR / 100;
                 float tempWdith = acRatio * 750;
                 float oldLen = len3;
                 Vector2 pointPosition = new Vector3(375 - oldLen - tempWdith * 0.5f, pointY);
@@ -2439,7 +2439,7 @@ public class NormalGameLogic : MonoBehaviour {
             {
                 newShallowData = randWidthForData(newShallowData.allWidth, newShallowData.maxWidth, newShallowData.minWidth);
 
-                float acR = (float)newShallowData.n;
+                float acR = newShallowData.n;
                 if (acR == 0)
                 {
                     if (len3 >= 750)
@@ -2595,7 +2595,7 @@ public class NormalGameLogic : MonoBehaviour {
                 }
 
 
-                float acRatio = (float)ReR / 100;
+                float acRatio = ReR / 100;
                 float tempWdith = acRatio * 750;
                 float oldLen = len3;
                 Vector2 pointPosition = new Vector3(-375 + oldLen + tempWdith * 0.5f, pointY);
@@ -2618,7 +2618,7 @@ public class NormalGameLogic : MonoBehaviour {
             {
                 newShallowData = randWidthForData(newShallowData.allWidth, newShallowData.maxWidth, newShallowData.minWidth);
 
-                float acR = (float)newShallowData.n;
+                float acR = newShallowData.n;
                 if (acR == 0)
                 {
                     if (len3 >= 750)
@@ -2778,7 +2778,7 @@ public class NormalGameLogic : MonoBehaviour {
                 }
 
 
-                float acRatio = (float)ReR / 100;
+                float acRatio = ReR / 100;
                 float tempWdith = acRatio * 750;
                 float oldLen = len3;
                 Vector2 pointPosition = new Vector3(-375 + oldLen + tempWdith * 0.5f, pointY);
@@ -2801,7 +2801,7 @@ public class NormalGameLogic : MonoBehaviour {
             {
                 newShallowData = randWidthForData(newShallowData.allWidth, newShallowData.maxWidth, newShallowData.minWidth);
 
-                float acR = (float)newShallowData.n;
+                float acR = newShallowData.n;
                 if (acR == 0)
                 {
                     if (len3 >= 750)

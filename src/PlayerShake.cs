@@ -78,7 +78,7 @@ public class PlayerShake : MonoBehaviour {
 		int rand1 = Random.Range(0, 32767);
 		int rand2 = Random.Range(0, 32767);
 		// rand2 is in 0..32766, so fRet is in [0,1) and the result never reaches max.
-		float fRet = rand2 / (float)32767;
+		float fRet = rand2 / 32767f;
 		return (fRet*(max-min)+min);
 	}
 }

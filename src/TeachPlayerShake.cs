@@ -68,10 +68,10 @@ public class TeachPlayerShake : MonoBehaviour {
             blinktemptime += Time.deltaTime;
             if (blinktemptime >= BlinkDuration) {
                 blinktemptime = 0f;
-                var temp = this.GetComponent<Image> ().color;
+                var color = this.GetComponent<Image> ().color;
                 // Red is kept and green and blue map to one minus themselves. From white (1,1,1)
                 // this gives (1,0,0), and the next toggle returns to white.
-                this.GetComponent<Image> ().color = new Color (temp.r,1f-temp.g,1f-temp.b);
+                this.GetComponent<Image> ().color = new Color (color.r,1f-color.g,1f-color.b);
             }
         }
         if (isShake) {
@@ -79,10 +79,10 @@ public class TeachPlayerShake : MonoBehaviour {
                 curtime += Time.deltaTime;
                 var randx = fgRangeRand(-_strengthX, _strengthX);
                 var randy = fgRangeRand(-_strengthY, _strengthY);
-                var tempvec = beginPoint;
-                tempvec.x += randx;
-                tempvec.y += randy;
-                this.transform.localPosition = tempvec;
+                var position = beginPoint;
+                position.x += randx;
+                position.y += randy;
+                this.transform.localPosition = position;
             } else {
                 isShake = false;
                 curtime = 0;
@@ -93,11 +93,11 @@ public class TeachPlayerShake : MonoBehaviour {
     }
     float fgRangeRand(float min, float max)
     {
-        int num1 = Random.Range(0, 32767);
-        int num2 = Random.Range(0, 32767);
-        // num2 is at most 32766, so the result lies in [min, max). With min -0.1, max 0.1 and num2
+        int unusedDraw = Random.Range(0, 32767);
+        int draw = Random.Range(0, 32767);
+        // draw is at most 32766, so the result lies in [min, max). With min -0.1, max 0.1 and draw
         // 16383 it is about 0.
-        float num3 = num2 / 32767f;
-        return num3 * (max - min) + min;
+        float fraction = draw / 32767f;
+        return fraction * (max - min) + min;
     }
 }

@@ -73,10 +73,10 @@ public class ComboControl : MonoBehaviour
 		// number. The banner appears only the first time the combo exceeds the target, until
 		// resetAllData runs.
 		if (MissionManager._CurMissionDatas [2].CompleteNumber != null) {
-			int temp = int.Parse (MissionManager._CurMissionDatas [2].CompleteNumber);
-			if (combonumber > temp && isFirstComplete) {
+			int comboTarget = int.Parse (MissionManager._CurMissionDatas [2].CompleteNumber);
+			if (combonumber > comboTarget && isFirstComplete) {
 				isFirstComplete = false;
-				GameObject clickImage = (GameObject)(Instantiate (reachPrefabs, Vector3.zero, Quaternion.identity));
+				GameObject clickImage = Instantiate (reachPrefabs, Vector3.zero, Quaternion.identity);
 				clickImage.transform.SetParent (this.transform.parent);
 				clickImage.transform.GetComponent<RectTransform> ().anchoredPosition = new Vector3 (-213f, 263f, 0);
 				clickImage.transform.localScale = new Vector3 (1, 1, 1);
@@ -124,8 +124,7 @@ public class ComboControl : MonoBehaviour
 		// 1234/100 alone would give 12.
 		if (combonumber >= 1000) {
 			qianwei = combonumber / 1000;
-			int temp = combonumber / 100;
-			baiwei = temp % 10;
+			baiwei = combonumber / 100 % 10;
 			shiwei = combonumber / 10 % 10;
 			gewei = combonumber % 10;
 		} else {
@@ -279,7 +278,7 @@ public class ComboControl : MonoBehaviour
 	{
 		int rand1 = Random.Range (0, 32767);
 		int rand2 = Random.Range (0, 32767);
-		float fRet = rand2 / (float)32767;
+		float fRet = rand2 / 32767f;
 		return (fRet * (max - min) + min);
 	}
 

@@ -13,16 +13,16 @@ public class TeachAlphaControl : MonoBehaviour
         for (int i = _AlphaStructs.Count - 1; i >= 0; i--)
         {
             // A struct copy, written back below.
-            AlphaStruct temp = _AlphaStructs[i];
-            temp.curtime += Time.deltaTime;
-            temp.changeObject.GetComponent<CanvasGroup>().alpha = Mathf.Clamp01(temp.curtime / temp.needtime);
-            if (temp.curtime >= temp.needtime)
+            AlphaStruct entry = _AlphaStructs[i];
+            entry.curtime += Time.deltaTime;
+            entry.changeObject.GetComponent<CanvasGroup>().alpha = Mathf.Clamp01(entry.curtime / entry.needtime);
+            if (entry.curtime >= entry.needtime)
             {
                 _AlphaStructs.RemoveAt(i);
             }
             else
             {
-                _AlphaStructs[i] = temp;
+                _AlphaStructs[i] = entry;
             }
         }
     }

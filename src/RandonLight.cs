@@ -72,12 +72,12 @@ public class RandonLight : MonoBehaviour {
 			for (int i=0;i<3 && LightNumberControl<MaxNumber;i++)
 			{
 				// The same path can be picked more than once across the three spawns.
-				int rand=Random.Range(0,_RandomVectorList.Count);//随机动画线
-				moveMaxIndex=_RandomVectorList[rand].Count-1;
+				int pathIndex=Random.Range(0,_RandomVectorList.Count);//随机动画线
+				moveMaxIndex=_RandomVectorList[pathIndex].Count-1;
 				movestartindex=0;
 				isMove=false;
-				Light=Instantiate(LightPreFabs,_RandomVectorList[rand][0],Quaternion.identity) as GameObject;
-				Move(_RandomVectorList[rand]);
+				Light=Instantiate(LightPreFabs,_RandomVectorList[pathIndex][0],Quaternion.identity);
+				Move(_RandomVectorList[pathIndex]);
 				LightNumberControl++;
 			}
 
@@ -94,9 +94,9 @@ public class RandonLight : MonoBehaviour {
 				return;
 			}
 			//转换到canvas游戏世界坐标
-			Vector3 tempSec=getThePointFromGird(pos);
+			Vector3 gridPoint=getThePointFromGird(pos);
 			if(LightNumberControl+2<=MaxNumber)
-				randomTwoLightRandomDistance(tempSec);
+				randomTwoLightRandomDistance(gridPoint);
 		}
 	}
 	/// <summary>
@@ -110,32 +110,32 @@ public class RandonLight : MonoBehaviour {
 		Vector3 newpoint=point;
 		float x=18;
 		float y=16;
-		float number1=(float)newpoint.x/42;
-		if(number1<0)
+		float cellX=newpoint.x/42;
+		if(cellX<0)
 		{
-			number1=number1*-1;
+			cellX=cellX*-1;
 		}
-		float floor1=Mathf.Floor(number1);
-		if(number1-floor1>=0.5f)
-			number1=floor1+1;
+		float floorX=Mathf.Floor(cellX);
+		if(cellX-floorX>=0.5f)
+			cellX=floorX+1;
 		else 
-			number1=floor1;
+			cellX=floorX;
 
-		float number2=(float)newpoint.y/42;
-		if(number2<0)
+		float cellY=newpoint.y/42;
+		if(cellY<0)
 		{
-			number2=number2*-1;
+			cellY=cellY*-1;
 		}
-		float floor2=Mathf.Floor(number2);
-		if(number2-floor2>=0.5f)
-			number2=floor2+1;
+		float floorY=Mathf.Floor(cellY);
+		if(cellY-floorY>=0.5f)
+			cellY=floorY+1;
 		else 
-			number2=floor2;
+			cellY=floorY;
 
-		number1--;
-		number2--;
-		newpoint.x = x+number1*42-375;
-		newpoint.y = y+number2*42-667;
+		cellX--;
+		cellY--;
+		newpoint.x = x+cellX*42-375;
+		newpoint.y = y+cellY*42-667;
 		return newpoint;
 	}
 	public void Move(List<Vector3> points){
@@ -164,11 +164,11 @@ public class RandonLight : MonoBehaviour {
 		List<PointAndIndex>midlist=new List<PointAndIndex>();
 		for(int i=0;i<_RandomVectorList.Count;i++)
 		{
-			PointAndIndex g;
-			g=new PointAndIndex();
-			g.point=_RandomVectorList[i][0];
-			g.index=i;
-			midlist.Add(g);
+			PointAndIndex pathStart;
+			pathStart=new PointAndIndex();
+			pathStart.point=_RandomVectorList[i][0];
+			pathStart.index=i;
+			midlist.Add(pathStart);
 		}
 		midlist.Sort(SortCompareConstrastDistance);
 		if(LightNumberControl<MaxNumber)
@@ -182,7 +182,7 @@ public class RandonLight : MonoBehaviour {
 					moveMaxIndex=_RandomVectorList[midlist[i].index].Count-1;
 					movestartindex=0;
 					isMove=false;
-					Light=Instantiate(LightPreFabs,_RandomVectorList[midlist[i].index][0],Quaternion.identity) as GameObject;
+					Light=Instantiate(LightPreFabs,_RandomVectorList[midlist[i].index][0],Quaternion.identity);
 					Move(_RandomVectorList[midlist[i].index]);
 				}
 				LightNumberControl+=3;
@@ -194,7 +194,7 @@ public class RandonLight : MonoBehaviour {
 					moveMaxIndex=_RandomVectorList[midlist[i].index].Count-1;
 					movestartindex=0;
 					isMove=false;
-					Light=Instantiate(LightPreFabs,_RandomVectorList[midlist[i].index][0],Quaternion.identity) as GameObject;
+					Light=Instantiate(LightPreFabs,_RandomVectorList[midlist[i].index][0],Quaternion.identity);
 					Move(_RandomVectorList[midlist[i].index]);
 				}
 				LightNumberControl+=MaxNumber-LightNumberControl;
@@ -210,22 +210,22 @@ public class RandonLight : MonoBehaviour {
 		for(int i=0;i<_RandomVectorList.Count;i++)
 		{
 
-			PointAndIndex g;
-			g=new PointAndIndex();
-			g.point=_RandomVectorList[i][0];
-			g.index=i;
-			midlist.Add(g);
+			PointAndIndex pathStart;
+			pathStart=new PointAndIndex();
+			pathStart.point=_RandomVectorList[i][0];
+			pathStart.index=i;
+			midlist.Add(pathStart);
 		}
 		midlist.Sort(SortCompareConstrastDistance);
 		//当径越近的时候
 		if(LightNumberControl<MaxNumber)
 		{
-			int rand=Random.Range(0,_RandomVectorList.Count);
-			moveMaxIndex=_RandomVectorList[rand].Count-1;
+			int pathIndex=Random.Range(0,_RandomVectorList.Count);
+			moveMaxIndex=_RandomVectorList[pathIndex].Count-1;
 			movestartindex=0;
 			isMove=false;
-			Light=Instantiate(LightPreFabs,_RandomVectorList[rand][0],Quaternion.identity) as GameObject;
-			Move(_RandomVectorList[rand]);
+			Light=Instantiate(LightPreFabs,_RandomVectorList[pathIndex][0],Quaternion.identity);
+			Move(_RandomVectorList[pathIndex]);
 			LightNumberControl++;
 		}
 	}
@@ -273,16 +273,16 @@ public class RandonLight : MonoBehaviour {
 
 		Vector3 pos= new Vector3 (750*curpoint.x/Screen.width-375,1334*curpoint.y/Screen.height-667, 0);
 		//转换到canvas游戏世界坐标
-		Vector3 tempSec=getThePointFromGird(pos);
-		randomTwoLightRandomDistance(tempSec);
+		Vector3 gridPoint=getThePointFromGird(pos);
+		randomTwoLightRandomDistance(gridPoint);
 	}
 	/// <summary>
 	/// Expects a point already in canvas units, and spawns without checking MaxNumber.
 	/// </summary>
 	public void GameTouchCreateLight(Vector3 curpoint)
 	{
-		Vector3 tempSec=getThePointFromGird(curpoint);
-		randomTwoLightRandomDistance(tempSec);
+		Vector3 gridPoint=getThePointFromGird(curpoint);
+		randomTwoLightRandomDistance(gridPoint);
 		
 	}
 	//随机光的反向
@@ -335,7 +335,7 @@ public class RandonLight : MonoBehaviour {
 	//随机光速度与距离
 	void randomDistance()
 	{
-		int g=Random.Range(2,6);//线抓几个结点
+		int nodeCount=Random.Range(2,6);//线抓几个结点
 	}
 	//随机两条线
 	void randomTwoLightRandomDistance(Vector3 startpoint)
@@ -346,15 +346,15 @@ public class RandonLight : MonoBehaviour {
 		int distance1=Random.Range(2,6);//线抓几个结点
 		LightMoveType type1=randomTypeFromLightMove();
 		// Canvas units are divided by 100 for the spawn position.
-		GameObject GG1=Instantiate(LightPreFabs,startpoint/100,Quaternion.identity) as GameObject;
-		GG1.GetComponent<LightMoveFunction>().InitGirdMoveWithAlphaMove(direction1,distance1,type1);
+		GameObject light1=Instantiate(LightPreFabs,startpoint/100,Quaternion.identity);
+		light1.GetComponent<LightMoveFunction>().InitGirdMoveWithAlphaMove(direction1,distance1,type1);
 	
 	
 		LightMoveDirection direction2=RerveseDirectionFromLightMove(direction1);
 		int distance2=Random.Range(2,6);//线抓几个结点
 		LightMoveType type2=randomTypeFromLightMove();
-		GameObject GG2=Instantiate(LightPreFabs,startpoint/100,Quaternion.identity) as GameObject;
-		GG2.GetComponent<LightMoveFunction>().InitGirdMoveWithAlphaMove(direction2,distance2,type2);
+		GameObject light2=Instantiate(LightPreFabs,startpoint/100,Quaternion.identity);
+		light2.GetComponent<LightMoveFunction>().InitGirdMoveWithAlphaMove(direction2,distance2,type2);
 		LightNumberControl++;
 		LightNumberControl++;
 	}

@@ -36,10 +36,10 @@ public class LightMoveFunction : MonoBehaviour {
     public void Move() {
         // Speed is picked again for each leg, between 3 and speed, so legs run at different paces.
         Vector3 _curPosition = _PointVector3s[curindex];
-        float _tepmSpeed = Random.Range(3f, speed);
-        float _tempTime = 0;
-        _tempTime = getTheDistanceFromTwoPoint(transform.localPosition, _curPosition) / _tepmSpeed;
-        transform.DOMove(_curPosition, _tempTime).SetEase(Ease.Linear).OnComplete(() =>
+        float _legSpeed = Random.Range(3f, speed);
+        float _legTime = 0;
+        _legTime = getTheDistanceFromTwoPoint(transform.localPosition, _curPosition) / _legSpeed;
+        transform.DOMove(_curPosition, _legTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             // After the last index (maxindex included) the beam removes itself and frees its slot
             // in the count.
@@ -59,9 +59,9 @@ public class LightMoveFunction : MonoBehaviour {
     /// is 4.
     /// </summary>
     public float getTheDistanceFromTwoPoint(Vector3 start, Vector3 end) {
-        float tempx = Mathf.Abs(start.x - end.x);
-        float tempy = Mathf.Abs(start.y - end.y);
-        return tempx > tempy ? tempx : tempy;
+        float gapX = Mathf.Abs(start.x - end.x);
+        float gapY = Mathf.Abs(start.y - end.y);
+        return gapX > gapY ? gapX : gapY;
     }
     
 
@@ -123,9 +123,9 @@ public class LightMoveFunction : MonoBehaviour {
             // is chosen again each leg, so a grid path can change into a split.
             if (type == LightMoveType._Turn_)
             {
-                float _tempRange = Random.value;
+                float _turnRoll = Random.value;
                 LightMoveDirection _getRealDir;
-                if (_tempRange > 0.5f)
+                if (_turnRoll > 0.5f)
                 {
                     _getRealDir = getTheLeftDirectionFromCurDirection(dir);
                 }
@@ -145,14 +145,14 @@ public class LightMoveFunction : MonoBehaviour {
                 RunStraightWithAlpha(dir, transform.localPosition,true);
                 if (GameObject.Find("LayerGameObject").GetComponent<RandonLight>().LightNumberControl + 2 <= GameObject.Find("LayerGameObject").GetComponent<RandonLight>().MaxNumber)
                 {
-                    GameObject go = GameObject.Instantiate(LightPreFabs, transform.localPosition, Quaternion.identity);
+                    GameObject leftLight = GameObject.Instantiate(LightPreFabs, transform.localPosition, Quaternion.identity);
                     LightMoveDirection _getRealDir = getTheLeftDirectionFromCurDirection(dir);
-                    go.GetComponent<LightMoveFunction>().RunStraightWithAlpha(_getRealDir, transform.localPosition);
+                    leftLight.GetComponent<LightMoveFunction>().RunStraightWithAlpha(_getRealDir, transform.localPosition);
                     GameObject.Find("LayerGameObject").GetComponent<RandonLight>().LightNumberControl++;
 
-                    GameObject go2 = GameObject.Instantiate(LightPreFabs, transform.localPosition, Quaternion.identity);
+                    GameObject rightLight = GameObject.Instantiate(LightPreFabs, transform.localPosition, Quaternion.identity);
                     LightMoveDirection _getRealDir2 = getTheRightDirectionFromCurDirection(dir);
-                    go2.GetComponent<LightMoveFunction>().RunStraightWithAlpha(_getRealDir2, transform.localPosition);
+                    rightLight.GetComponent<LightMoveFunction>().RunStraightWithAlpha(_getRealDir2, transform.localPosition);
                     GameObject.Find("LayerGameObject").GetComponent<RandonLight>().LightNumberControl++;
                 }
             }
@@ -263,18 +263,18 @@ public class LightMoveFunction : MonoBehaviour {
             // it reaches 0 at 1.5 seconds, when the beam is destroyed and its slot freed.
             if (curtime >= going)
             {
-                Color _tempNowColor = new Color(1, 1, 1, duration - (curtime - 0.5f));
-                if (_tempNowColor.a <= 0)
+                Color _fadeColor = new Color(1, 1, 1, duration - (curtime - 0.5f));
+                if (_fadeColor.a <= 0)
                 {
-                    _tempNowColor.a = 0;
+                    _fadeColor.a = 0;
                     isWithAlpha = false;
                     DestroyImmediate(gameObject);
                     GameObject.Find("LayerGameObject").GetComponent<RandonLight>().LightNumberControl--;
                 }
                 else
                 {
-                    transform.Find("guangmengbanxia").GetComponent<SpriteRenderer>().material.SetColor("_Color", _tempNowColor);
-                    transform.Find("guangshang").GetComponent<SpriteRenderer>().material.SetColor("_Color", _tempNowColor);
+                    transform.Find("guangmengbanxia").GetComponent<SpriteRenderer>().material.SetColor("_Color", _fadeColor);
+                    transform.Find("guangshang").GetComponent<SpriteRenderer>().material.SetColor("_Color", _fadeColor);
                 }
             }
         }

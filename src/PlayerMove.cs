@@ -575,24 +575,24 @@ public class PlayerMove : MonoBehaviour {
            
             DeepColorBlock curdataBlock = firstimage.DeepColorBlocks[i];
 
-            float tempscale = curdataBlock.transform.localScale.x;
+            float scaleX = curdataBlock.transform.localScale.x;
             float sizeX = curdataBlock.GetComponent<RectTransform>().sizeDelta.x;
             // LeftPoint is the higher x edge and RightPoint the lower one; the pointer moves
             // toward lower x. An edge within 1 unit of 750 is snapped to exactly 750.
-            float LeftPoint = curdataBlock.transform.localPosition.x + tempscale * sizeX / 2;
+            float LeftPoint = curdataBlock.transform.localPosition.x + scaleX * sizeX / 2;
             float width = 750 - LeftPoint;
             if (Mathf.Abs(width) < 1)
             {
                 LeftPoint = 750;
 
             }
-            float RightPoint = curdataBlock.transform.localPosition.x - tempscale * sizeX / 2 ;
+            float RightPoint = curdataBlock.transform.localPosition.x - scaleX * sizeX / 2 ;
             
             // Blocks with isTouchDeep set are skipped, so the pointer passes over them as light.
             if (!curdataBlock.isTouchDeep && curpoint.x >= RightPoint && curpoint.x <= LeftPoint)
             {
                 curdata.isDeep = true;
-                 curdata.width = sizeX*tempscale;
+                 curdata.width = sizeX*scaleX;
                 return curdata;
                 
             }
@@ -604,7 +604,7 @@ public class PlayerMove : MonoBehaviour {
                 if (curpoint.x < -375)
                 {
                     curdata.isDeep = true;
-                    curdata.width = sizeX * tempscale;
+                    curdata.width = sizeX * scaleX;
                     return curdata;
                 }
 
@@ -636,7 +636,7 @@ public class PlayerMove : MonoBehaviour {
     }
     private TouchSelfData chechTouchTheSelf(Vector3 point)
     {
-        TouchSelfData temp = new TouchSelfData(); 
+        TouchSelfData result = new TouchSelfData(); 
         BaseColorBlock firstObject = firstimage.GetComponent<BaseColorBlock>();
         if (firstObject.TouchColorBlocks != null)
         {
@@ -644,9 +644,9 @@ public class PlayerMove : MonoBehaviour {
         }
         else
         {
-            temp.isTouchSelf = false;
-            temp.TouchColorBlocksIndex = 0;
-            return temp;
+            result.isTouchSelf = false;
+            result.TouchColorBlocksIndex = 0;
+            return result;
         }
             for (int i=0;i< firstObject.TouchColorBlocks.Count;i++)
             {
@@ -663,9 +663,9 @@ public class PlayerMove : MonoBehaviour {
                         if (separationPoint < scale.x * sizeDelta.x / 2 + 12.5f)
                         {
 
-                            temp.isTouchSelf = true;
-                            temp.TouchColorBlocksIndex = i;
-                            return temp;
+                            result.isTouchSelf = true;
+                            result.TouchColorBlocksIndex = i;
+                            return result;
                         }
             
 
@@ -676,10 +676,10 @@ public class PlayerMove : MonoBehaviour {
                         if (separationPoint < scale.x * sizeDelta.x / 2+12.5f)
                         {
                            
-                            temp.isTouchSelf = true;
-                            temp.TouchColorBlocksIndex = i;
+                            result.isTouchSelf = true;
+                            result.TouchColorBlocksIndex = i;
                          
-                            return temp;
+                            return result;
                         }
                         
 
@@ -687,17 +687,17 @@ public class PlayerMove : MonoBehaviour {
         }
         
         // Index 0 is also returned when nothing is hit, so callers must check isTouchSelf first.
-        temp.isTouchSelf = false;
-        temp.TouchColorBlocksIndex = 0;
-        return temp;
+        result.isTouchSelf = false;
+        result.TouchColorBlocksIndex = 0;
+        return result;
         
     }
 
     private CollingData CheckTheCollingFromColorBlock()
     {
-        CollingData temp = new CollingData();
-        temp.ListIndex = -1;
-        temp.isCanCreate = true;
+        CollingData result = new CollingData();
+        result.ListIndex = -1;
+        result.isCanCreate = true;
         float base_X = transform.localPosition.x;
         for (int j = 0; j < firstimage.DeepColorBlocks.Count; j++)
         {
@@ -710,11 +710,11 @@ public class PlayerMove : MonoBehaviour {
             float cruDeepColorRightPoint = firstimage.DeepColorBlocks[j].transform.localPosition.x + cruColorXsacleSize * cruDeepColorSize.x / 2 + pointerSize / 2;
             if (base_X < cruDeepColorRightPoint && base_X > cruDeepColorLeftPoint)
             {
-                temp.isCanCreate = false;
-                return temp;
+                result.isCanCreate = false;
+                return result;
             }
         }
-        return temp;
+        return result;
     }
 
     public void normalTouch()

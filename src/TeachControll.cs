@@ -223,33 +223,33 @@ public class TeachControll : MonoBehaviour
     {
         float F_1 = AF1.transform.localPosition.x;
         float F_2 = AF2.transform.localPosition.x;
-        int a = 0;
+        int order = 0;
         if (F_1 > F_2)
         {
-            a = -1;
+            order = -1;
         }
         else if (F_1 < F_2)
         {
-            a = 1;
+            order = 1;
         }
 
-        return a;
+        return order;
     }
     private static int SortCompareShallow(ShallowColorBlock AF1, ShallowColorBlock AF2)
     {
         float F_1 = AF1.transform.localPosition.x;
         float F_2 = AF2.transform.localPosition.x;
-        int a = 0;
+        int order = 0;
         if (F_1 > F_2)
         {
-            a = -1;
+            order = -1;
         }
         else if (F_1 < F_2)
         {
-            a = 1;
+            order = 1;
         }
 
-        return a;
+        return order;
     }
 
 
@@ -878,10 +878,10 @@ public class TeachControll : MonoBehaviour
                 }
                 SmallLight.GetComponent<ControlEffectAlpha>().ShowOnce(0);
                 rotateTheSquare();
-                TouchSelfData value = chechTouchTheSelf(blockPointer.transform.localPosition);
-                if (value.isTouchSelf)
+                TouchSelfData touchSelf = chechTouchTheSelf(blockPointer.transform.localPosition);
+                if (touchSelf.isTouchSelf)
                 {
-                    blockbg.TouchColorBlocks[value.TouchColorBlocksIndex].DiejiaBlock(blockPointer.transform.localPosition);
+                    blockbg.TouchColorBlocks[touchSelf.TouchColorBlocksIndex].DiejiaBlock(blockPointer.transform.localPosition);
                 }
                 else
                 {

@@ -731,18 +731,18 @@ public class MissionManager : MonoBehaviour
 
         if (isContainClub)
         {
-            int num;//需要的数字
+            int needNumber;//需要的数字
             // A refreshNumber of 0 means top up to three missions. Any other value draws exactly
             // that many.
             if (refreshNumber == 0)
             {
-                num = 3 - _CurMissionDatas.Count;
+                needNumber = 3 - _CurMissionDatas.Count;
             }
             else
             {
-                num = refreshNumber;
+                needNumber = refreshNumber;
             }
-            List<RandomMissionData> rs = randomNumber(num, randomlist);
+            List<RandomMissionData> rs = randomNumber(needNumber, randomlist);
             for (int i = 0; i < rs.Count; i++)
             {
                 int _key = 0;

@@ -302,10 +302,10 @@ public class GameOverEvent : MonoBehaviour
 
                         // The finished combo mission is swapped for a blank placeholder of type
                         // _NONE_, so later passes and the mission list no longer pay it again.
-                        var m = new MissionData();
-                        m.needClubLevel = 0;
-                        m._MissionType = MissionType._NONE_;
-                        MissionManager._CurMissionDatas[i] = m;
+                        var placeholder = new MissionData();
+                        placeholder.needClubLevel = 0;
+                        placeholder._MissionType = MissionType._NONE_;
+                        MissionManager._CurMissionDatas[i] = placeholder;
 
 
 
@@ -369,10 +369,10 @@ public class GameOverEvent : MonoBehaviour
                         UserData.setEachAlbumSongClockIndex(curAlbumId, curSongIndex);
 
                         _CompleteMission.Add(MissionManager._CurMissionDatas[i]);
-                        string index = MissionManager._CurMissionDatas[i].CompleteNumber + "";
+                        string unlockNumber = MissionManager._CurMissionDatas[i].CompleteNumber + "";
                         // Only the last two digits of the unlock number pick the song within the
                         // album, e.g. 304 gives song 4 in the name "SongName_<album>_4_2".
-                        int songIndex = int.Parse(index) % 100;
+                        int songIndex = int.Parse(unlockNumber) % 100;
                         string interface_name = "SongName_" + curAlbumId + "_" + songIndex + "_2";
                         completeSongName.sprite = UISpriteAltas.LoadSongNameSprite(interface_name);
                         completeSongName.SetNativeSize();

@@ -14,8 +14,8 @@ public class LoadCSV : MonoBehaviour
 
     public IEnumerator LoadCSV_toDirectory(string Filename, toDirectoryCallBack LoadCBK)
     {
-        string abc = DataPath + Filename;
-        TextAsset binAsset = Resources.Load(abc, typeof(TextAsset)) as TextAsset;
+        string path = DataPath + Filename;
+        TextAsset binAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
         Dictionary<string, List<string>> CSVData1 = getDirectory(readcsv(binAsset.text.ToString()));
         LoadCBK(CSVData1);
 
@@ -24,46 +24,46 @@ public class LoadCSV : MonoBehaviour
 
     public static void LoadCSVGameLevel_immediately(string Filename)
     {
-        string abc = "Data/" + Filename;
-        TextAsset binAsset = Resources.Load(abc, typeof(TextAsset)) as TextAsset;
+        string path = "Data/" + Filename;
+        TextAsset binAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
         Dictionary<string, List<string>> CSVData1 = getDirectory(readcsv(binAsset.text.ToString()));
         QueueMissionReadAndSave(CSVData1);
     }
 
 	public static void LoadCSVSongIDLevel_immediately(string Filename)
 	{
-		string abc = "Data/" + Filename;
-		TextAsset binAsset = Resources.Load(abc, typeof(TextAsset)) as TextAsset;
+		string path = "Data/" + Filename;
+		TextAsset binAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
 		Dictionary<string, List<string>> CSVData1 = getDirectory(readcsv(binAsset.text.ToString()));
 		SongLevelReadReally(CSVData1);
 	}
 
 	public static void LoadCSVBossIDLevel_immediately(string Filename)
 	{
-		string abc = "Data/" + Filename;
-		TextAsset binAsset = Resources.Load(abc, typeof(TextAsset)) as TextAsset;
+		string path = "Data/" + Filename;
+		TextAsset binAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
 		Dictionary<string, List<string>> CSVData1 = getDirectory(readcsv(binAsset.text.ToString()));
 		BossLevelReadReally(CSVData1);
 	}
 
     public static void LoadCSV_immediately(string Filename)
     {
-        string abc = "Data/" + Filename;
-        TextAsset binAsset = Resources.Load(abc,typeof(TextAsset)) as TextAsset;
+        string path = "Data/" + Filename;
+        TextAsset binAsset = Resources.Load(path,typeof(TextAsset)) as TextAsset;
 		Dictionary<string, List<string>> CSVData1 = getDirectory(readcsv(binAsset.text.ToString()));
         EndLessLevel(CSVData1);
     }
     public static void LoadCSV_immediatelyToMission(string Filename)
     {
-        string abc = "Data/" + Filename;
-        TextAsset binAsset = Resources.Load(abc, typeof(TextAsset)) as TextAsset;
+        string path = "Data/" + Filename;
+        TextAsset binAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
         Dictionary<string, List<string>> CSVData1 = getDirectory(readcsv(binAsset.text.ToString()));
         MissionData(CSVData1);
     }
     public static void LoadCSVNEWNEWNEWNEW(string Filename)
     {
-        string abc = "Data/" + Filename;
-        TextAsset binAsset = Resources.Load(abc, typeof(TextAsset)) as TextAsset;
+        string path = "Data/" + Filename;
+        TextAsset binAsset = Resources.Load(path, typeof(TextAsset)) as TextAsset;
         Dictionary<string, List<string>> CSVData1 = getDirectory(readcsv(binAsset.text.ToString()));
         AchievementContent(CSVData1);
     }
@@ -373,13 +373,13 @@ public class LoadCSV : MonoBehaviour
 			SongIdAndEachLevel ld = new SongIdAndEachLevel();
 			ld.LineLevel = new List<int>();
 		
-			string abc = grid["ID/Line"][i * 2];
+			string idText = grid["ID/Line"][i * 2];
 		
-			ld.ID = int.Parse(abc);
+			ld.ID = int.Parse(idText);
 			for (int j = 0; j < 10; j++)
 			{
-				int cde =int.Parse( grid[(j+1).ToString()][i*2]); 
-				ld.LineLevel.Add(cde);
+				int lineLevel =int.Parse( grid[(j+1).ToString()][i*2]); 
+				ld.LineLevel.Add(lineLevel);
 			}
 
 
@@ -400,13 +400,13 @@ public class LoadCSV : MonoBehaviour
 			SongIdAndEachLevel ld = new SongIdAndEachLevel();
 			ld.LineLevel = new List<int>();
 
-			string abc = grid["ID/Line"][i * 2];
+			string idText = grid["ID/Line"][i * 2];
 
-			ld.ID = int.Parse(abc);
+			ld.ID = int.Parse(idText);
 			for (int j = 0; j < 40; j++)
 			{
-				int cde = int.Parse(grid[(j + 1).ToString()][i * 2]);
-				ld.LineLevel.Add(cde);
+				int lineLevel = int.Parse(grid[(j + 1).ToString()][i * 2]);
+				ld.LineLevel.Add(lineLevel);
 			}
 
 

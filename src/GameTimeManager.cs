@@ -42,12 +42,12 @@ public class GameTimeManager : MonoBehaviour
 
         int curMissionIndex = MissionManager._CurMissionDatas.Count;
 
-        string str = "Task" + (curMissionIndex + 1);
-        UnityEngine.GameObject ss = UnityEngine.GameObject.Find(str);
+        string taskName = "Task" + (curMissionIndex + 1);
+        UnityEngine.GameObject task = UnityEngine.GameObject.Find(taskName);
 
-        if (ss != null)
+        if (task != null)
         {
-            UnityEngine.Transform textObject = ss.transform.Find("Text");
+            UnityEngine.Transform textObject = task.transform.Find("Text");
             string thestr = curMinutes + "  Hour\t" + curSecond + "  Min\t";
             textObject.GetComponent<UnityEngine.UI.Text>().text = thestr;
 
@@ -71,8 +71,7 @@ public class GameTimeManager : MonoBehaviour
         {
             UserData.setIsMissionBegin(0);
             int curMissionIndex = MissionManager._CurMissionDatas.Count;
-            string str = "leftImage3";
-            UnityEngine.GameObject ss = UnityEngine.GameObject.Find(str);
+            UnityEngine.GameObject leftImage = UnityEngine.GameObject.Find("leftImage3");
 
             MissionManager.refreshComboMissionFromTime();
 
@@ -81,9 +80,9 @@ public class GameTimeManager : MonoBehaviour
 
 
             AnimatorStateInfo curAI = UiCanvasAnimator.GetCurrentAnimatorStateInfo(0);
-            if (ss != null && curAI.IsName("TaskAnimation") || ss != null && curAI.IsName("NOBossTaskAnimation"))
+            if (leftImage != null && curAI.IsName("TaskAnimation") || leftImage != null && curAI.IsName("NOBossTaskAnimation"))
             {
-                UnityEngine.Transform textObject = ss.transform.Find("Text_3");
+                UnityEngine.Transform textObject = leftImage.transform.Find("Text_3");
                 textObject.GetComponent<UnityEngine.UI.Text>().text = MissionManager._CurMissionDatas[2].MissionIntro + "\n获得 " + MissionManager._CurMissionDatas[2].AwardNumber + MissionManager._CurMissionDatas[2].CompleteAward;
             }
 
@@ -111,13 +110,12 @@ public class GameTimeManager : MonoBehaviour
             }
 
 
-            string str = "leftImage3";
-            UnityEngine.GameObject ss = UnityEngine.GameObject.Find(str);
+            UnityEngine.GameObject leftImage = UnityEngine.GameObject.Find("leftImage3");
 
             AnimatorStateInfo curAI = UiCanvasAnimator.GetCurrentAnimatorStateInfo(0);
-            if (ss != null && curAI.IsName("TaskAnimation") || ss != null && curAI.IsName("NOBossTaskAnimation"))
+            if (leftImage != null && curAI.IsName("TaskAnimation") || leftImage != null && curAI.IsName("NOBossTaskAnimation"))
             {
-                UnityEngine.Transform textObject = ss.transform.Find("Text_3");
+                UnityEngine.Transform textObject = leftImage.transform.Find("Text_3");
                 string thestr = curMinutes + "  Hour\t" + curSecond + "  Min\t";
                 textObject.GetComponent<UnityEngine.UI.Text>().text = thestr;
 
@@ -298,11 +296,11 @@ public class GameTimeManager : MonoBehaviour
         }
         curMinutes -= DateTime1.hour;
 
-        SggTimeData ss = new SggTimeData();
-        ss.day = 0;
-        ss.hour = curMinutes;
-        ss.minutes = curSecond;
-        return ss;
+        SggTimeData needTime = new SggTimeData();
+        needTime.day = 0;
+        needTime.hour = curMinutes;
+        needTime.minutes = curSecond;
+        return needTime;
     }
 
     /// <summary>
@@ -379,9 +377,9 @@ public class GameTimeManager : MonoBehaviour
 
         curMinutes -= DateTime1.minutes;
 
-        SggTimeData ss = new SggTimeData();
-        ss.day = 0;
-        ss.minutes = curMinutes;
-        return ss;
+        SggTimeData needTime = new SggTimeData();
+        needTime.day = 0;
+        needTime.minutes = curMinutes;
+        return needTime;
     }
 }

@@ -15,8 +15,8 @@ public class UserData : MonoBehaviour
 {
     public static int getClubLevel()
     {
-        int temp = PlayerPrefs.GetInt("curClubLevel", 1);
-        return temp;
+        int level = PlayerPrefs.GetInt("curClubLevel", 1);
+        return level;
     }
 
     public static void setClubLevel(int level)
@@ -29,8 +29,8 @@ public class UserData : MonoBehaviour
     {
         string tempkey = "MaxCombo_" + rank;
         // -1 means no combo has been saved for this rank.
-        int temp = PlayerPrefs.GetInt(tempkey, -1);
-        return temp;
+        int combo = PlayerPrefs.GetInt(tempkey, -1);
+        return combo;
     }
     public static void setMaxCombo(int rank, int combo)
     {
@@ -54,9 +54,9 @@ public class UserData : MonoBehaviour
 
     public static int getMaxScore()
     {
-        int temp = PlayerPrefs.GetInt("MaxScore", 0);
+        int score = PlayerPrefs.GetInt("MaxScore", 0);
         
-        return temp;
+        return score;
     }
     /// <summary>
     /// Overwrites unconditionally, so callers must compare with getMaxScore to keep the best score.
@@ -72,8 +72,8 @@ public class UserData : MonoBehaviour
     public static int getMissionBeginYear()
     {
         // 0 means no mission start date has been stored.
-        int temp = PlayerPrefs.GetInt("MissionBeginYear", 0);
-        return temp;
+        int year = PlayerPrefs.GetInt("MissionBeginYear", 0);
+        return year;
     }
     public static void setMissionBeginYear(int year)
     {
@@ -85,8 +85,8 @@ public class UserData : MonoBehaviour
     /// </summary>
     public static int getMissionBeginMonth()
     {
-        int temp = PlayerPrefs.GetInt("MissionBeginMonth", 0);
-        return temp;
+        int month = PlayerPrefs.GetInt("MissionBeginMonth", 0);
+        return month;
     }
     public static void setMissionBeginMonth(int month)
     {
@@ -99,8 +99,8 @@ public class UserData : MonoBehaviour
     /// </summary>
     public static int getMissionBeginDay()
     {
-        int temp = PlayerPrefs.GetInt("MissionBeginDay", 0);
-        return temp;
+        int day = PlayerPrefs.GetInt("MissionBeginDay", 0);
+        return day;
     }
     public static void setMissionBeginDay(int day)
     {
@@ -145,8 +145,8 @@ public class UserData : MonoBehaviour
     public static string getLastUI()
     {
         // Returns "JoinStart" when no screen has been saved.
-        string temp = PlayerPrefs.GetString("LastUI", "JoinStart");
-        return temp;
+        string lastui = PlayerPrefs.GetString("LastUI", "JoinStart");
+        return lastui;
     }
     
     /// <summary>
@@ -207,9 +207,9 @@ public class UserData : MonoBehaviour
         return tempgold;
     }
 
-    public static void setLastgetGoldAwardTime(string temp)
+    public static void setLastgetGoldAwardTime(string timestr)
     {
-        PlayerPrefs.SetString("LastgetGoldAwardTime", temp);
+        PlayerPrefs.SetString("LastgetGoldAwardTime", timestr);
         PlayerPrefs.Save();
     }
 
@@ -226,69 +226,69 @@ public class UserData : MonoBehaviour
         return temptimestr;
     }
 
-    public static void setCurSongID(int temp)
+    public static void setCurSongID(int songId)
     {
-        PlayerPrefs.SetInt("curSongId", temp);
+        PlayerPrefs.SetInt("curSongId", songId);
         PlayerPrefs.Save();
     }
     public static int getCurSongID()
     {
-        int temp = PlayerPrefs.GetInt("curSongId", 0);
-        return temp;
+        int songId = PlayerPrefs.GetInt("curSongId", 0);
+        return songId;
     }
 
-    public static void setCurAlbum(int temp)
+    public static void setCurAlbum(int album)
     {
-        PlayerPrefs.SetInt("CurAlbum", temp);
+        PlayerPrefs.SetInt("CurAlbum", album);
         PlayerPrefs.Save();
     }
     public static int getCurAlbum()
     {
         // Albums are 1-based, and the default 1 matches the "CD_1" object.
-        int temp = PlayerPrefs.GetInt("CurAlbum", 1);
-        return temp;
+        int album = PlayerPrefs.GetInt("CurAlbum", 1);
+        return album;
     }
 
-    public static void setCurAlbumSongIndex(int temp)
+    public static void setCurAlbumSongIndex(int songIndex)
     {
-        PlayerPrefs.SetInt("CurAlbumSongIndex", temp);
+        PlayerPrefs.SetInt("CurAlbumSongIndex", songIndex);
         PlayerPrefs.Save();
     }
     public static int getCurAlbumSongIndex()
     {
-        int temp = PlayerPrefs.GetInt("CurAlbumSongIndex", 0);
-        return temp;
+        int songIndex = PlayerPrefs.GetInt("CurAlbumSongIndex", 0);
+        return songIndex;
     }
-    public static void setLastChooseSongIndex(int album, int temp)
+    public static void setLastChooseSongIndex(int album, int songIndex)
     {
         string tempkey = "LastChooseSongIndex_" + album;
-        PlayerPrefs.SetInt(tempkey, temp);
+        PlayerPrefs.SetInt(tempkey, songIndex);
         PlayerPrefs.Save();
     }
     public static int getLastChooseSongIndex(int album)
     {
         string tempkey = "LastChooseSongIndex_" + album;
-        int temp = PlayerPrefs.GetInt(tempkey, 0);
-        return temp;
+        int songIndex = PlayerPrefs.GetInt(tempkey, 0);
+        return songIndex;
     }
     //每个乐曲的专辑内可以显示的时刻位
-    public static void setEachAlbumSongClockIndex(int Album, int temp)
+    public static void setEachAlbumSongClockIndex(int Album, int clockIndex)
     {
         string tempkey = "Album_" + Album + "_SongClockIndex";
-        PlayerPrefs.SetInt(tempkey, temp);
+        PlayerPrefs.SetInt(tempkey, clockIndex);
         PlayerPrefs.Save();
     }
     public static int getEachAlbumSongClockIndex(int Album)
     {
         string tempkey = "Album_" + Album + "_SongClockIndex";
-        int temp = PlayerPrefs.GetInt(tempkey, 0);
-        return temp;
+        int clockIndex = PlayerPrefs.GetInt(tempkey, 0);
+        return clockIndex;
     }
     //每个专辑目前打到第几首了
-    public static void setEachAlbumLastSongForID(int Album, int temp)
+    public static void setEachAlbumLastSongForID(int Album, int songId)
     {
         string tempkey = "LastSongIDFromAlbum_" + Album;
-        PlayerPrefs.SetInt(tempkey, temp);
+        PlayerPrefs.SetInt(tempkey, songId);
         PlayerPrefs.Save();
     }
     public static int getEachAlbumLastSongForID(int Album)
@@ -297,8 +297,8 @@ public class UserData : MonoBehaviour
         string tempkey = "LastSongIDFromAlbum_" + Album;
         // The default is album times 100 plus one, so album 3 gives 301.
         int tempDefaultValue = (Album*100) + 1;
-        int temp = PlayerPrefs.GetInt(tempkey, tempDefaultValue);
-        return temp;
+        int songId = PlayerPrefs.GetInt(tempkey, tempDefaultValue);
+        return songId;
     }
 
     public static void setUseAdReBorn(int bValue)
@@ -310,19 +310,19 @@ public class UserData : MonoBehaviour
     public static bool getUseAdReBorn()
     {
         string tempkey = "UseAdReBorn" + "";
-        int temp = PlayerPrefs.GetInt(tempkey, 0);
+        int bValue = PlayerPrefs.GetInt(tempkey, 0);
         // Only a stored 1 reads as true, and any other value, including the default 0, reads as
         // false.
-        return (temp ==1) ? true : false;
+        return (bValue ==1) ? true : false;
     }
 
     /// <summary>
     /// 上次观看给予奖励的广告时间
     /// </summary>
-    /// <param name="temp"></param>
-    public static void setLastgetGoldADTime(string temp)
+    /// <param name="timestr"></param>
+    public static void setLastgetGoldADTime(string timestr)
     {
-        PlayerPrefs.SetString("ADAwardTime", temp);
+        PlayerPrefs.SetString("ADAwardTime", timestr);
         PlayerPrefs.Save();
     }
     /// <summary>

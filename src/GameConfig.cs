@@ -94,8 +94,8 @@ public class GameConfig : MonoBehaviour
     /// </summary>
     public static int getSongNumberFromAlbum(int Album)
     {
-        int[] temp = new[] { 8, 8, 8, 7, 8, 7 };
-        return temp[Album - 1];
+        int[] songNumbers = new[] { 8, 8, 8, 7, 8, 7 };
+        return songNumbers[Album - 1];
     }
 
     /// <summary>
@@ -349,8 +349,8 @@ public class GameConfig : MonoBehaviour
         int level = UserData.getClubLevel();
         if (linetype == LineType._gold_)
         {
-            int temp = Mathf.CeilToInt(line * level / 5f);
-            addGold(temp);
+            int gold = Mathf.CeilToInt(line * level / 5f);
+            addGold(gold);
         }
     }
 

@@ -172,7 +172,7 @@ public class XmlManager : MonoBehaviour {
             xmlDoc.XmlResolver = null;
             xmlDoc.Load(path);
             XmlNodeList nodeList = xmlDoc.SelectSingleNode("objects").ChildNodes;
-            XmlElement ownXmlElement =(XmlElement) xmlDoc.CreateElement("dict");
+            XmlElement ownXmlElement = xmlDoc.CreateElement("dict");
             ownXmlElement.SetAttribute("Type", "string");
 
             for(int i=0;i<_pointVector3s.Count;i++)

@@ -108,8 +108,8 @@ public class XmlManager : MonoBehaviour {
                 // Text with no comma throws on index 1, and parts after the second are ignored.
                 // Numbers are read with a point as the decimal separator, whatever the culture, as
                 // updateXMLOwn writes them.
-                string[] _temp1 = _tempString.Split(',');
-                Vector3 _tempVector = new Vector3(float.Parse(_temp1[0], CultureInfo.InvariantCulture), float.Parse(_temp1[1], CultureInfo.InvariantCulture), 0f);
+                string[] _coords = _tempString.Split(',');
+                Vector3 _tempVector = new Vector3(float.Parse(_coords[0], CultureInfo.InvariantCulture), float.Parse(_coords[1], CultureInfo.InvariantCulture), 0f);
                 _tempVector3.Add(_tempVector);
             }
             // Appends to a static list, so loading again adds every list a second time. A child
@@ -177,9 +177,9 @@ public class XmlManager : MonoBehaviour {
 
             for(int i=0;i<_pointVector3s.Count;i++)
             {
-                Vector3 _temp = _pointVector3s[i];
+                Vector3 _point = _pointVector3s[i];
                 XmlElement _xmlElement = xmlDoc.CreateElement("string");
-                string _tempstring = _temp.x.ToString(CultureInfo.InvariantCulture) + "," + _temp.y.ToString(CultureInfo.InvariantCulture);
+                string _tempstring = _point.x.ToString(CultureInfo.InvariantCulture) + "," + _point.y.ToString(CultureInfo.InvariantCulture);
                 _xmlElement.InnerText = _tempstring;
                 ownXmlElement.AppendChild(_xmlElement);
                 // Appending an element that is already present moves it, so only one dict is added

@@ -31,7 +31,7 @@ public class AchievementLayer : MonoBehaviour
             {
                 // Copied so the click closure keeps this button; capturing i would see
                 // ContentButtons.Length once the loop ends.
-                Button temp = ContentButtons[i];
+                Button button = ContentButtons[i];
                 ContentButtons[i].name = "Content_" + (i + 1);
                 ContentButtons[i].transform.Find("Text").GetComponent<Text>().text = (i + 1).ToString();
                 ContentButtons[i].transform.Find("Text").GetComponent<Text>().fontSize = 50;
@@ -43,7 +43,7 @@ public class AchievementLayer : MonoBehaviour
                 // count.
                 ContentButtons[i].onClick.AddListener(() =>
                 {
-                    Debug.Log(biaoji + "   " + temp.name + "   " + temp.transform.Find("Text").GetComponent<Text>().text);
+                    Debug.Log(biaoji + "   " + button.name + "   " + button.transform.Find("Text").GetComponent<Text>().text);
                 });
             }
         });
@@ -58,11 +58,11 @@ public class AchievementLayer : MonoBehaviour
     {
         for (int i = 0; i < ContentButtons.Length; i++)
         {
-            Button temp = ContentButtons[i];
+            Button button = ContentButtons[i];
             // Delay is 0 to 0.4 s in 0.1 s steps, or 0.5 s when Random.value returns exactly 1.
             int delayvalue = Mathf.FloorToInt(5 * UnityEngine.Random.value);
             float delayflloat = delayvalue * 0.1f;
-            temp.transform.DOLocalMoveX(20.5f, 1.15f).SetEase(Ease.OutQuad).SetDelay(delayflloat);
+            button.transform.DOLocalMoveX(20.5f, 1.15f).SetEase(Ease.OutQuad).SetDelay(delayflloat);
         }
     }
     public void randomMoveForContentReverse()
@@ -70,10 +70,10 @@ public class AchievementLayer : MonoBehaviour
 
         for (int i = 0; i < ContentButtons.Length; i++)
         {
-            Button temp = ContentButtons[i];
+            Button button = ContentButtons[i];
             int delayvalue = Mathf.FloorToInt(5 * UnityEngine.Random.value);
             float delayflloat = delayvalue * 0.1f;
-            temp.transform.DOLocalMoveX(1089, 1.15f).SetEase(Ease.OutQuad).SetDelay(delayflloat);
+            button.transform.DOLocalMoveX(1089, 1.15f).SetEase(Ease.OutQuad).SetDelay(delayflloat);
         }
     }
 

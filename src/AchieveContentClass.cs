@@ -21,32 +21,32 @@ public class AchieveContentClass : MonoBehaviour
         No = no;
         ID = id;
         Number = number;
-        string temp = "";
+        string label = "";
         switch (id)
         {
             case 100001:          
-                temp = "ComleteGame" +number;
+                label = "ComleteGame" +number;
                 break;
             case 100002:
-                temp = "MaxCombo" +number;
+                label = "MaxCombo" +number;
                 break;
             case 100004:
-                temp = "MaxScore" + number;
+                label = "MaxScore" + number;
                 break;
             case 100003:
-                temp = "AccumulateScore" + number;
+                label = "AccumulateScore" + number;
                 break;
 
             case 100005:
-                temp = "AccumulateGold" + number;
+                label = "AccumulateGold" + number;
                 break;
             default:
-                temp = "Null";
+                label = "Null";
                 break;
         }
           // Needs a child named "Text" with a Text component, otherwise Find returns null and this
           // line throws.
-          transform.Find("Text").GetComponent<Text>().text = temp;
+          transform.Find("Text").GetComponent<Text>().text = label;
     }
 
 

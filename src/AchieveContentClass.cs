@@ -24,20 +24,20 @@ public class AchieveContentClass : MonoBehaviour
         string label = "";
         switch (id)
         {
-            case 100001:          
+            case (int)AchieveEnum._CompleteGame_:          
                 label = "ComleteGame" +number;
                 break;
-            case 100002:
+            case (int)AchieveEnum._MaxCombo_:
                 label = "MaxCombo" +number;
                 break;
-            case 100004:
+            case (int)AchieveEnum._MaxScore_:
                 label = "MaxScore" + number;
                 break;
-            case 100003:
+            case (int)AchieveEnum._AccumulateScore_:
                 label = "AccumulateScore" + number;
                 break;
 
-            case 100005:
+            case (int)AchieveEnum._AccumulateGold_:
                 label = "AccumulateGold" + number;
                 break;
             default:

@@ -21,32 +21,32 @@ public class AchieveContentClass : MonoBehaviour
         No = no;
         ID = id;
         Number = number;
-        string temp = "";
+        string label = "";
         switch (id)
         {
-            case 100001:          
-                temp = "ComleteGame" +number;
+            case (int)AchieveEnum._CompleteGame_:          
+                label = "ComleteGame" +number;
                 break;
-            case 100002:
-                temp = "MaxCombo" +number;
+            case (int)AchieveEnum._MaxCombo_:
+                label = "MaxCombo" +number;
                 break;
-            case 100004:
-                temp = "MaxScore" + number;
+            case (int)AchieveEnum._MaxScore_:
+                label = "MaxScore" + number;
                 break;
-            case 100003:
-                temp = "AccumulateScore" + number;
+            case (int)AchieveEnum._AccumulateScore_:
+                label = "AccumulateScore" + number;
                 break;
 
-            case 100005:
-                temp = "AccumulateGold" + number;
+            case (int)AchieveEnum._AccumulateGold_:
+                label = "AccumulateGold" + number;
                 break;
             default:
-                temp = "Null";
+                label = "Null";
                 break;
         }
           // Needs a child named "Text" with a Text component, otherwise Find returns null and this
           // line throws.
-          transform.Find("Text").GetComponent<Text>().text = temp;
+          transform.Find("Text").GetComponent<Text>().text = label;
     }
 
 

@@ -46,9 +46,9 @@ public class ShopLayer : MonoBehaviour
     public void randomMoveForContent() {
         for (int i = 0; i < ContentButtons.Length; i++) {
             Button one = ContentButtons[i];
-            int a = (int)(Mathf.FloorToInt(5.0f * UnityEngine.Random.value));
-            float b = ((float)a) * 0.1f;
-            one.transform.DOLocalMoveX(20.5f,1.15f).SetEase(Ease.OutBack).SetDelay(b);
+            int delaySteps = Mathf.FloorToInt(5.0f * UnityEngine.Random.value);
+            float delay = delaySteps * 0.1f;
+            one.transform.DOLocalMoveX(20.5f,1.15f).SetEase(Ease.OutBack).SetDelay(delay);
         }
     }
 
@@ -57,9 +57,9 @@ public class ShopLayer : MonoBehaviour
         for (int i = 0; i < ContentButtons.Length; i++)
         {
             Button one = ContentButtons[i];
-            int a = (int)(Mathf.FloorToInt(5.0f * UnityEngine.Random.value));
-            float b = ((float)a) * 0.1f;
-            one.transform.DOLocalMoveX(1089f, 1.15f).SetEase(Ease.OutBack).SetDelay(b);
+            int delaySteps = Mathf.FloorToInt(5.0f * UnityEngine.Random.value);
+            float delay = delaySteps * 0.1f;
+            one.transform.DOLocalMoveX(1089f, 1.15f).SetEase(Ease.OutBack).SetDelay(delay);
         }
     }
 

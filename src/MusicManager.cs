@@ -58,8 +58,8 @@ public class MusicManager : MonoBehaviour
     public void refreshTheSongList(int album)
     {
         _SongSources = new List<SongIDAndAudioClip>();
-        int num = GameConfig.getSongNumberFromAlbum(album);
-        for (int i = 0; i < num; ++i)
+        int songCount = GameConfig.getSongNumberFromAlbum(album);
+        for (int i = 0; i < songCount; ++i)
         {
             // Album 2 with i = 0 gives the key "isUnlock_201".
             string key = "isUnlock_" + album + "0" + (i + 1);
@@ -222,7 +222,7 @@ public class MusicManager : MonoBehaviour
     }
     public void createTheReachMissionAndSong(MissionData data)
     {
-        GameObject clickImage = Instantiate(reachPrefabs, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject clickImage = Instantiate(reachPrefabs, Vector3.zero, Quaternion.identity);
         clickImage.transform.SetParent(this.transform);
         clickImage.transform.localPosition = new Vector3(-213, 263, 0);
         clickImage.transform.localScale = new Vector3(1, 1, 1);
@@ -238,7 +238,7 @@ public class MusicManager : MonoBehaviour
     //完成了任务
     public void createCompleteTheTip(MissionData data)
     {
-        GameObject clickImage = Instantiate(UnlockTipPrefabs, Vector3.zero, Quaternion.identity) as GameObject;
+        GameObject clickImage = Instantiate(UnlockTipPrefabs, Vector3.zero, Quaternion.identity);
         clickImage.transform.SetParent(NormalGameObject.transform);
         clickImage.transform.localPosition = new Vector3(-50, 387, 0);
         clickImage.transform.localScale = new Vector3(1, 1, 1);

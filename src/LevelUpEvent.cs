@@ -123,9 +123,9 @@ public class LevelUpEvent : MonoBehaviour {
         //检查是否完成任务
         #region
         string curKey = "MissionID_" + (MissionManager._CurMissionDatas[0].ID / 1000) + "_key";
-        int num = PlayerPrefs.GetInt(curKey, 0);
-        Debug.Log("完成任务" + curKey + "    " + (num + 1));
-        PlayerPrefs.SetInt(curKey, num + 1);
+        int missionRow = PlayerPrefs.GetInt(curKey, 0);
+        Debug.Log("完成任务" + curKey + "    " + (missionRow + 1));
+        PlayerPrefs.SetInt(curKey, missionRow + 1);
         MissionManager.resetClubMission();
 #endregion
     }

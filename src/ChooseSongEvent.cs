@@ -635,8 +635,7 @@ public class ChooseSongEvent : MonoBehaviour
         {
             if (i != index)
             {
-                SongItem tempitem = SongItems[i];
-                tempitem.closeTheButton();
+                SongItems[i].closeTheButton();
             }
             else
             {

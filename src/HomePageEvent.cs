@@ -125,8 +125,8 @@ public class HomePageEvent : MonoBehaviour
         // triggers JoinLeave.
         UserData.setLastUI("JoinStart");
 
-        GameObject obj = GameObject.Find("Main Camera");
-        obj.GetComponent<InitData>().changeTheCurLayerType(LayerEnum._TeachLayer);
+        GameObject mainCamera = GameObject.Find("Main Camera");
+        mainCamera.GetComponent<InitData>().changeTheCurLayerType(LayerEnum._TeachLayer);
 
         UICanvas.GetComponent<Animator>().SetTrigger("JoinLeave");
 
@@ -136,8 +136,8 @@ public class HomePageEvent : MonoBehaviour
     {
         UserData.setLastUI("JoinStart");
 
-        GameObject obj = GameObject.Find("Main Camera");
-        obj.GetComponent<InitData>().changeTheCurLayerType(LayerEnum._ChooseLayer);
+        GameObject mainCamera = GameObject.Find("Main Camera");
+        mainCamera.GetComponent<InitData>().changeTheCurLayerType(LayerEnum._ChooseLayer);
 
         UICanvas.GetComponent<Animator>().SetTrigger("JoinLeave");
 
@@ -151,8 +151,8 @@ public class HomePageEvent : MonoBehaviour
 			// changeScene and goTeach calls animate that canvas.
 			UICanvas = GameObject.Find("UICanvasNew");
 					
-		                GameObject obj = GameObject.Find("Main Camera");
-				obj.GetComponent<InitData>().changeTheCurLayerType(LayerEnum._OptionLayer_);
+		                GameObject mainCamera = GameObject.Find("Main Camera");
+				mainCamera.GetComponent<InitData>().changeTheCurLayerType(LayerEnum._OptionLayer_);
 
 						UICanvas.GetComponent<Animator>().SetTrigger("JoinLeave");
 

@@ -26,10 +26,10 @@ public class OptionEvent : MonoBehaviour
     void goBack()
     {
         string swtichName = "JoinStart";
-        GameObject root = GameObject.Find("Main Camera");
+        GameObject mainCamera = GameObject.Find("Main Camera");
         // The layer state is changed before the animator trigger, so the state is already set when
         // "JoinLeave" plays.
-        root.GetComponent<InitData>().changeTheCurLayerType(InitData.swithTheLastUI(swtichName));
+        mainCamera.GetComponent<InitData>().changeTheCurLayerType(InitData.swithTheLastUI(swtichName));
         UICanvas.GetComponent<Animator>().SetTrigger("JoinLeave");
     }
 

@@ -45,33 +45,33 @@ public class UISpriteAltas : MonoBehaviour {
     }
 
     int GetIndex(string spriteName) {
-        int temp = -1;
+        int foundIndex = -1;
         for(int i= 0; i < Sprites.Length; i++) {
          if(Sprites[i].name.Equals(spriteName)) {
-                temp = i;
+                foundIndex = i;
             }
         }
-        return temp;
+        return foundIndex;
     }
 
     public static Sprite LoadGameUISprite(string uiName) {
         GameObject gameAltasObject = GameObject.Find("GameUIAltas");
         UISpriteAltas clickeffectAltas = gameAltasObject.GetComponent<UISpriteAltas>();
-        Sprite temp2 = clickeffectAltas.GetSpriteByName(uiName);
-        if (temp2 != null){
-            return temp2;
+        Sprite sprite = clickeffectAltas.GetSpriteByName(uiName);
+        if (sprite != null){
+            return sprite;
         }
         return null;
     }
    
      int GetSongNameIndex(string spriteName) {
-        int temp = -1;
+        int foundIndex = -1;
         for (int i = 0; i < SongNameSprites.Length; i++) {
             if (SongNameSprites[i].name.Equals(spriteName)) {
-                temp = i;
+                foundIndex = i;
             }
         }
-        return temp;
+        return foundIndex;
     }
 
 
@@ -86,21 +86,21 @@ public class UISpriteAltas : MonoBehaviour {
     public static Sprite LoadSongNameSprite(string uiName) {
         GameObject gameAltasObject = GameObject.Find("GameSongNameAltas");
         UISpriteAltas clickeffectAltas = gameAltasObject.GetComponent<UISpriteAltas>();
-        Sprite temp2 = clickeffectAltas.GetSongNameSpriteByName(uiName);
-        if (temp2 != null) {
-            return temp2;
+        Sprite sprite = clickeffectAltas.GetSongNameSpriteByName(uiName);
+        if (sprite != null) {
+            return sprite;
         }
         return null;
     }
 
     int GetSpriteIndex(Sprite[] Sprites,string spriteName) {
-        int temp = -1;
+        int foundIndex = -1;
         for (int i = 0; i < Sprites.Length; i++) {
             if (Sprites[i].name.Equals(spriteName)) {
-                temp = i;
+                foundIndex = i;
             }
         }
-        return temp;
+        return foundIndex;
     }
 
     public Sprite GetChooseSongAltasSpriteByName(string spriteName) {
@@ -114,9 +114,9 @@ public class UISpriteAltas : MonoBehaviour {
     public static Sprite LoadChooseSongSprite(string uiName) {
         GameObject gameAltasObject = GameObject.Find("GameSongNameAltas");
         UISpriteAltas clickeffectAltas = gameAltasObject.GetComponent<UISpriteAltas>();
-        Sprite temp2 = clickeffectAltas.GetChooseSongAltasSpriteByName(uiName);
-        if (temp2 != null) {
-            return temp2;
+        Sprite sprite = clickeffectAltas.GetChooseSongAltasSpriteByName(uiName);
+        if (sprite != null) {
+            return sprite;
         }
         return null;
     }
@@ -135,9 +135,9 @@ public class UISpriteAltas : MonoBehaviour {
     public static Sprite LoadLevelUpSprite(string uiName) {
         GameObject gameAltasObject = GameObject.Find("GameSongNameAltas");
         UISpriteAltas clickeffectAltas = gameAltasObject.GetComponent<UISpriteAltas>();
-        Sprite temp2 = clickeffectAltas.GetLevelUpAltasSpriteByName(uiName);
-        if (temp2 != null) {
-            return temp2;
+        Sprite sprite = clickeffectAltas.GetLevelUpAltasSpriteByName(uiName);
+        if (sprite != null) {
+            return sprite;
         }
         return null;
     }
@@ -155,9 +155,9 @@ public class UISpriteAltas : MonoBehaviour {
     public static Sprite LoadGameSprite(string uiName) {
         GameObject gameAltasObject = GameObject.Find("GameSongNameAltas");
         UISpriteAltas clickeffectAltas = gameAltasObject.GetComponent<UISpriteAltas>();
-        Sprite temp2 = clickeffectAltas.GetGameAltasSpriteByName(uiName);
-        if (temp2 != null) {
-            return temp2;
+        Sprite sprite = clickeffectAltas.GetGameAltasSpriteByName(uiName);
+        if (sprite != null) {
+            return sprite;
         }
         return null;
     }

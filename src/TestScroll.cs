@@ -11,7 +11,7 @@ public class TestScroll : MonoBehaviour,IEndDragHandler {
     ScrollRect scrollRect;
     public Vector3 rect;
     bool isDragEnd = false;
-    GameObject test;
+    GameObject curAlbumCD;
     GameObject ButtonEvent;
     int curIndex;
     public ChooseSongEvent _ChooseSongEvent;
@@ -27,7 +27,7 @@ public class TestScroll : MonoBehaviour,IEndDragHandler {
     /// </summary>
     void Start () {
         Grid = GameObject.Find("Grid");
-        var temp = Grid.GetComponent<GridLayoutGroup>();
+        var gridLayout = Grid.GetComponent<GridLayoutGroup>();
         scrollRect = this.GetComponent<ScrollRect>();
         rect = Grid.GetComponent<RectTransform>().sizeDelta;
         ButtonEvent = GameObject.Find("ButtonEvent");
@@ -39,12 +39,11 @@ public class TestScroll : MonoBehaviour,IEndDragHandler {
     /// </summary>
     public void ResetView()
     {
-        int a = 5;
         // Needs an object named "CD_" plus the saved album number, which is 1-based and defaults
         // to 1.
-        test = GameObject.Find("CD_" + UserData.getCurAlbum());
-        RectTransform rect = test.GetComponent<RectTransform>();
-        CenterOnItem(rect, a);
+        curAlbumCD = GameObject.Find("CD_" + UserData.getCurAlbum());
+        RectTransform rect = curAlbumCD.GetComponent<RectTransform>();
+        CenterOnItem(rect, 5);
     }
     /// <summary>
     /// 点击CD时的逻辑
@@ -69,10 +68,10 @@ public class TestScroll : MonoBehaviour,IEndDragHandler {
                 // grandparent's y, so this depends on that hierarchy.
                 var parentpos_x = _CDs[i].transform.parent.transform.localPosition.x;
                 var parentpos_y = _CDs[i].transform.parent.transform.parent.transform.localPosition.y;
-                Vector2 tempvec2 = new Vector2(_CDs[i].transform.localPosition.x + parentpos_x, parentpos_y+_CDs[i].transform.localPosition.y);
+                Vector2 cdPos = new Vector2(_CDs[i].transform.localPosition.x + parentpos_x, parentpos_y+_CDs[i].transform.localPosition.y);
                 // A tap within 94.5 units of a disc centre selects it, and the first hit in array
                 // order wins.
-                if(Vector2.Distance(tempvec2,curpos)<94.5f)
+                if(Vector2.Distance(cdPos,curpos)<94.5f)
                 {
                     // Albums are saved 1-based while _CDs is 0-based.
                     UserData.setCurAlbum(i + 1);
@@ -90,8 +89,8 @@ public class TestScroll : MonoBehaviour,IEndDragHandler {
     public void SelectCDFromIndex(int i,bool ischange = true)
     {
         // i is 0-based, and both the object name and the saved album use i + 1.
-        var test = "CD_" + (i + 1);
-        RectTransform rect = GameObject.Find(test).GetComponent<RectTransform>();
+        var cdName = "CD_" + (i + 1);
+        RectTransform rect = GameObject.Find(cdName).GetComponent<RectTransform>();
         CenterOnItem(rect, maxChild);
         UserData.setCurAlbum(i + 1);
         _CDs[i].GetComponent<CDBoxItem>().SelectCD();
@@ -116,9 +115,9 @@ public class TestScroll : MonoBehaviour,IEndDragHandler {
     /// <param name="index"></param>
     public void CenterOnItem(RectTransform target, int index)
     {
-		Vector3 a = this.GetWorldPointInWidget(scrollRect.GetComponent<RectTransform>(), this.GetWidgetWorldPoint(target));
-        Vector3 b = this.GetWorldPointInWidget(scrollRect.GetComponent<RectTransform>(), this.GetWidgetWorldPoint(this.GetComponent<RectTransform>()));
-        Vector3 dir = b - a;
+		Vector3 targetCenter = this.GetWorldPointInWidget(scrollRect.GetComponent<RectTransform>(), this.GetWidgetWorldPoint(target));
+        Vector3 viewCenter = this.GetWorldPointInWidget(scrollRect.GetComponent<RectTransform>(), this.GetWidgetWorldPoint(this.GetComponent<RectTransform>()));
+        Vector3 dir = viewCenter - targetCenter;
         dir.z = 0f;
         // Divides the centre offset by the scrollable range, which is content size minus viewport
         // size. Content 2000 wide, viewport 750 and offset 250 give 0.2.
@@ -138,9 +137,9 @@ public class TestScroll : MonoBehaviour,IEndDragHandler {
     private Vector3 GetWidgetWorldPoint(RectTransform target)
     {
         Vector3 offerVector = new Vector3((0.5f - target.pivot.x) * target.rect.size.x, (0.5f - target.pivot.y) * target.rect.size.y);
-        Vector3 b = target.localPosition + offerVector;
+        Vector3 localCenter = target.localPosition + offerVector;
         // Converts the rect's centre, not its pivot, into world space.
-        return target.parent.TransformPoint(b);
+        return target.parent.TransformPoint(localCenter);
     }
     private Vector3 GetWorldPointInWidget(RectTransform target, Vector3 worldPoint)
     {

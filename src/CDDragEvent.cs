@@ -34,11 +34,11 @@ public class CDDragEvent : MonoBehaviour, IDragHandler,IPointerDownHandler,IPoin
             Vector3 posMouse1 = new Vector3(750.0f * vPos.x / Screen.width - 375, ((1334.0f) * vPos.y / Screen.height) - 667, 0);
             for (int i = 0; i < _CDs.Length; i++)
             {
-                Vector2 tempPos = _CDs[i].transform.parent.transform.localPosition;
+                Vector2 parentPos = _CDs[i].transform.parent.transform.localPosition;
                 // A CD's layout x is its own x plus the parent's; its own y is ignored.
-                Vector2 tempPos1 = new Vector2(_CDs[i].transform.localPosition.x + tempPos.x, tempPos.y);
+                Vector2 cdPos = new Vector2(_CDs[i].transform.localPosition.x + parentPos.x, parentPos.y);
                 //跟每个cd比较
-                if (Vector2.Distance(tempPos1, posMouse1) < 94.5f)
+                if (Vector2.Distance(cdPos, posMouse1) < 94.5f)
                 {
                     // Albums are numbered from 1, so CD i is album i + 1 and list "CDSong_" + (i +
                     // 1).

@@ -27,8 +27,8 @@ public class LoadingLayerEvent : MonoBehaviour {
 
         StartButton.onClick.AddListener(() => {
             // The flag is read again on each click, so the splash may already have cleared it.
-            int _tempJoinInGame = PlayerPrefs.GetInt("isFirstJoinGame", 1);
-            if (_tempJoinInGame == 1)
+            int isFirstJoinGame = PlayerPrefs.GetInt("isFirstJoinGame", 1);
+            if (isFirstJoinGame == 1)
             {
                 // The block layer catches touches while fading in, so the button can't be pressed
                 // twice in the 1 second fade plus the 3 second wait.
@@ -69,14 +69,14 @@ public class LoadingLayerEvent : MonoBehaviour {
         });
     }
 
-    void RunScaleAction(GameObject obj, int isLarge) {
-        float _tempValue = 1;
+    void RunScaleAction(GameObject box, int isLarge) {
+        float targetScale = 1;
         if (isLarge == 1)
         {
-            _tempValue = 1;
+            targetScale = 1;
         }
         else {
-            _tempValue = 0.8f;
+            targetScale = 0.8f;
         }
         // Switches between scale 1 and 0.8 every second, forever.
         isLarge++;
@@ -84,8 +84,8 @@ public class LoadingLayerEvent : MonoBehaviour {
         {
             isLarge = 1;
         }
-        obj.transform.DOScale(_tempValue, 1).SetEase(Ease.Linear).OnComplete(() => {
-            RunScaleAction(obj, isLarge);
+        box.transform.DOScale(targetScale, 1).SetEase(Ease.Linear).OnComplete(() => {
+            RunScaleAction(box, isLarge);
         });
     }
 }

@@ -21,8 +21,8 @@ public class LoadingControll : MonoBehaviour {
                 this.gameObject.SetActive(false);
                 MainCanvas.gameObject.SetActive(true);
                 // A missing key counts as a first visit, so a new install goes to the tutorial.
-                int _tempJoinInGame = PlayerPrefs.GetInt("isFirstJoinGame", 1);
-                if (_tempJoinInGame == 1)
+                int isFirstJoinGame = PlayerPrefs.GetInt("isFirstJoinGame", 1);
+                if (isFirstJoinGame == 1)
                 {
                     Invoke("GoToTeachCanvas", 0);
                 }

@@ -16,8 +16,7 @@ public class CustomFontTextureNumber : MonoBehaviour
         // Looked up again because this can run before Start. For example, number 7 loads
         // "Golden_7".
         ownImage = GetComponent<Image>();
-        string path2 = path + number;
-        ownImage.sprite = UISpriteAltas.LoadLevelUpSprite(path2);
+        ownImage.sprite = UISpriteAltas.LoadLevelUpSprite(path + number);
         // Digit sprites can differ in size, so the Image is resized to each one.
         ownImage.SetNativeSize();
     }

@@ -78,21 +78,21 @@ public class ChooseSongEvent : MonoBehaviour
 
         // These are the gold thresholds for levelling up from club level 1 to 5, indexed by level
         // minus one. For example, at level 3 the tip appears once gold reaches 20000.
-        int[] value = new int[] { 2000, 8000, 20000, 40000, 80000 };
-        int index = UserData.getClubLevel();
+        int[] levelUpGold = new int[] { 2000, 8000, 20000, 40000, 80000 };
+        int clubLevel = UserData.getClubLevel();
         // The club level is clamped to 6 and written back, and level 6 always hides the tip. Below
         // 6 the lookup needs a level of at least 1.
-        if (index >= 6)
+        if (clubLevel >= 6)
         {
-            index = 6;
+            clubLevel = 6;
             UserData.setClubLevel(6);
         }
         int gold = UserData.getPlayerGold();
-        if (index >= 6)
+        if (clubLevel >= 6)
         {
             LevelUpTip.gameObject.SetActive(false);
         }
-        else if (gold < value[index - 1])
+        else if (gold < levelUpGold[clubLevel - 1])
         {
             LevelUpTip.gameObject.SetActive(false);
         }
